@@ -1,0 +1,4 @@
+public interface IVideoAds
+{
+	bool IsVideoAvailable { get; }
+}

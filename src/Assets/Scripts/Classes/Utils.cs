@@ -1,0 +1,7 @@
+public static class Utils
+{
+	public static bool IntToBool(int value)
+	{
+		return value != 0;
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class AllowPushNotificationsController : PopupController
+{
+	public static void Show(Action onComplete)
+	{
+		Open<AllowPushNotificationsController>(null, null, onComplete);
+	}
+}

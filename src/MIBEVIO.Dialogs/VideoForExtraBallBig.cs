@@ -1,0 +1,7 @@
+public class VideoForExtraBallBig : PopupController
+{
+	public static void ShowExtraBallButton()
+	{
+		Open<VideoForExtraBallBig>(null, null, null);
+	}
+}

@@ -1,0 +1,7 @@
+public class VideoForExtraBallController : PopupController
+{
+	public static void ShowExtraBallButton()
+	{
+		Open<VideoForExtraBallController>(null, null, null);
+	}
+}

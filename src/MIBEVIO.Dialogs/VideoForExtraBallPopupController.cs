@@ -1,0 +1,9 @@
+using System;
+
+public class VideoForExtraBallPopupController : PopupController
+{
+	public static void ShowExtraBallPopup(Action onComplete)
+	{
+		Open<VideoForExtraBallPopupController>(null, null, onComplete);
+	}
+}
