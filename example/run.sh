@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# Starts the game's server stand-in on loopback, then the example against it, then stops the server.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+PORT="${PORT:-5599}"
+dotnet build -v q stubs/GameServer/GameServer.csproj >/dev/null
+dotnet build -v q example/Example.csproj >/dev/null
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$PORT" &
+SERVER=$!
+trap 'kill $SERVER' EXIT
+sleep 1
+QUAVILIX_SERVER="http://127.0.0.1:$PORT" dotnet example/bin/Debug/net10.0/Example.dll
