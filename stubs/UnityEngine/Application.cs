@@ -45,18 +45,15 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-            T asset = null;
             if (typeof(T).IsAssignableFrom(typeof(Texture2D)) && File.Exists(file + ".png"))
             {
                 var texture = new Texture2D(2, 2, TextureFormat.RGB24, false);
                 texture.LoadImage(File.ReadAllBytes(file + ".png"));
-                asset = texture as T;
+                return texture as T;
             }
-            else if (typeof(ScriptableObject).IsAssignableFrom(typeof(T)) && File.Exists(file + ".json"))
-                asset = JsonConvert.DeserializeObject<T>(File.ReadAllText(file + ".json"));
-            if (asset != null)
-                asset.name = Path.GetFileName(path);
-            return asset;
+            if (typeof(ScriptableObject).IsAssignableFrom(typeof(T)) && File.Exists(file + ".json"))
+                return JsonConvert.DeserializeObject<T>(File.ReadAllText(file + ".json"));
+            return null;
         }
     }
 

@@ -355,11 +355,7 @@ namespace UnityEngine
 
         public Vector3 position { get; set; }
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public int childCount { get { return children.Count; } }
 

@@ -56,7 +56,7 @@ namespace UnityEngine
                 using (var response = await client.SendAsync(request))
                 {
                     bytes = await response.Content.ReadAsByteArrayAsync();
-                    var received = new Dictionary<string, string> { { "STATUS", "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase } };
+                    var received = new Dictionary<string, string>();
                     foreach (var h in response.Headers.Concat(response.Content.Headers))
                         received[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                     responseHeaders = received;
