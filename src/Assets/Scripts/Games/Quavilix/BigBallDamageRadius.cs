@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a big ball.
+/// </summary>
+public class BigBallDamageRadius : MonoBehaviour
+{
+}

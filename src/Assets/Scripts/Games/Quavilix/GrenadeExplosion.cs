@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a grenade blast.
+/// </summary>
+public class GrenadeExplosion : MonoBehaviour
+{
+}
