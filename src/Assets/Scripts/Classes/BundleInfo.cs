@@ -1,0 +1,4 @@
+public static class BundleInfo
+{
+    public const string BundleID = "com.telromex.quavilix";
+}
