@@ -152,8 +152,8 @@ public class GameServer
 	object Answer (string path, string[] p, NameValueCollection f, HttpListenerResponse res)
 	{
 		string udid = f ["Device[udid]"], last = p [p.Length - 1];
-		User me = Users.Find (u => p.Length > 4 && p [2] == "Users" && u.Id == p [3] || u.Id == f ["User[id]"]);
-		if (path == "/api/v1/Users/login") {
+		User me = Users.Find (u => p.Length > 4 && p [2] == "users" && u.Id == p [3] || u.Id == f ["User[id]"]);
+		if (path == "/api/v1/users/login") {
 			if (Users.All (x => x.Device != udid))
 				AddUser (udid);
 			User u = Users.Find (x => x.Device == udid);

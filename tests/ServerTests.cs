@@ -1,0 +1,322 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Web;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class ServerTests : IDisposable
+{
+	readonly GameServer server = new GameServer ();
+
+	static QuavilixClient Client { get { return QuavilixClient.Instance; } }
+
+	public ServerTests ()
+	{
+		Environment.SetEnvironmentVariable ("QUAVILIX_DATA", Directory.CreateTempSubdirectory ().FullName);
+		Host.Reset ();
+		AndroidDevice.Reset ();
+		server.Start ();
+		Environment.SetEnvironmentVariable ("QUAVILIX_SERVER", server.Url);
+	}
+
+	public void Dispose ()
+	{
+		server.Stop ();
+	}
+
+	static (bool ok, string json) Wait (Action<QuavilixClient.RequestDelegate> call)
+	{
+		bool? ok = null;
+		string json = null;
+		call ((s, j) => { ok = s; json = j; });
+		Assert.True (Host.RunUntil (() => ok != null));
+		return (ok.Value, json);
+	}
+
+	static string Login ()
+	{
+		Assert.True (Wait (cb => Client.Register (false, null, cb)).ok);
+		return UserData.GetValueStr ("UserID");
+	}
+
+	static JToken Data (string json)
+	{
+		return JObject.Parse (json) ["data"];
+	}
+
+	// Signs in at the Lanmeza stand-in as the app's browser would, reading the redirect.
+	(string token, string id) SignIn ()
+	{
+		using (var http = new HttpClient (new HttpClientHandler { AllowAutoRedirect = false })) {
+			var q = HttpUtility.ParseQueryString (http.GetAsync (server.Url + "/lanmeza/login?redirect_uri=quavilix://login").Result.Headers.Location.Query);
+			return (q ["token"], q ["user_id"]);
+		}
+	}
+
+	static bool? ScoresUpdate (Action call)
+	{
+		bool? updated = null;
+		Action<bool> onUpdate = ok => updated = ok;
+		ScoresDataHelper.OnScoresUpdate += onUpdate;
+		call ();
+		Host.RunUntil (() => updated != null);
+		ScoresDataHelper.OnScoresUpdate -= onUpdate;
+		return updated;
+	}
+
+	static QuavilixInGameProduct Product (int gems, int freeGems)
+	{
+		return new QuavilixInGameProduct { Name = "Gems", Rewards = {
+				new QuavilixInGameProduct.Reward { type = QuavilixInGameProduct.RewardType.Gems, amonut = gems },
+				new QuavilixInGameProduct.Reward { type = QuavilixInGameProduct.RewardType.FreeGems, amonut = freeGems } } };
+	}
+
+	[Fact]
+	public void RegisterDownloadsAndAppliesGameDataThenOnlyWhatIsNew ()
+	{
+		server.GameData ["settings"] ["welcome_gems"] = 30;
+		Assert.True (Wait (cb => Client.Register (true, GameDataHelper.Load (), cb)).ok);
+		Assert.NotEmpty (UserData.GetValueStr ("UserID"));
+		string level1 = LevelOperator.ActiveLevelDirectory + "level_1.json", before = File.ReadAllText (level1);
+		Assert.Equal (server.Files ["/data/quavilix-wonderland/levels/level_1.json"], before);
+		Assert.True (File.Exists (LevelOperator.ActiveLevelDirectory + "level_2.json"));
+		Assert.Equal ("default", GameDataHelper.Load ().Profile);
+		Assert.Equal (30, SettingsData.GetDefaultInt ("welcome_gems", 0));
+
+		int asked = server.Requests.Count;
+		Assert.True (Wait (cb => Client.Register (true, GameDataHelper.Load (), cb)).ok);
+		Assert.DoesNotContain (server.Requests.Skip (asked), p => p.StartsWith ("/data/"));
+
+		server.GameData ["levels"] [0] ["version"] = 2;
+		server.FailPaths.Add ("/data/quavilix-wonderland/levels/level_1.json");
+		asked = server.Requests.Count;
+		Assert.False (Wait (cb => Client.Register (true, GameDataHelper.Load (), cb)).ok);
+		Assert.DoesNotContain ("/data/quavilix-wonderland/levels/level_2.json", server.Requests.Skip (asked));
+		Assert.Equal (before, File.ReadAllText (level1));
+		Assert.Equal (1, GameDataHelper.Load ().Levels [0].Version);
+	}
+
+	[Fact]
+	public void ScoresAreSentAndFriendsScoresRead ()
+	{
+		ScoresDataHelper.Instance.SetScore (3, 1500);
+		Client.UpdatePlayerScores ();
+		Assert.True (Host.RunUntil (() => !ScoresDataHelper.Instance.DataModified));
+		string me = UserData.GetValueStr ("UserID");
+		Assert.Equal (1500, (int)server.Users.Single (u => u.Id == me).Scores ["3"]);
+
+		server.MakeFriends (me, server.AddUser ("friend-phone", "{\"3\":900}"));
+		Assert.True (ScoresUpdate (() => Client.GetFriendsData ()));
+		Assert.Equal (900, ScoresDataHelper.Instance.FriendsScores.Values.Single () ["3"]);
+		Assert.Equal (1, UserData.GetValueInt ("fb_friends_num", 0));
+	}
+
+	[Fact]
+	public void OfferWallAwardsAreConsumedAndShown ()
+	{
+		string me = Login ();
+		QuavilixBillingManager.Instance.IAPInGameProducts ["gems_100"] = Product (100, 0);
+		server.AddAward (me, UserData.DeviceID, "tapjoy", 50);
+		server.AddAward (me, "another-phone", "tapjoy", 70);
+		server.AddAward (me, UserData.DeviceID, "facebook_payment", 0, "gems_100", "completed");
+		server.AddAward (me, UserData.DeviceID, "facebook_payment", 0, "gems_100", "failed");
+		Client.GetAwards ();
+		Assert.True (Host.RunUntil (() => Object.FindObjectOfType<ReceivedGemsController> () != null));
+		Assert.Equal (150, Object.FindObjectOfType<ReceivedGemsController> ().Gems);
+		Assert.Equal (50, OffersManager.Instance.GetPendingGems ());
+		Assert.Equal (150, UserData.Instance.Gems);
+		Assert.Equal ("Purchase Failed", AndroidDevice.Dialogs.Single ().Title);
+		Assert.Equal (3, server.Awards.Count (a => (string)a ["consumed"] == "true"));
+	}
+
+	[Fact]
+	public void ReceiptIsPostedForTheUserAndPaymentKeyKept ()
+	{
+		Assert.True (Wait (cb => Client.VerifyReceipt ("gems_100", "sig", "receipt-1", cb, new Dictionary<string, string> { { "Purchase[price]", "0.99" } })).ok);
+		JObject purchase = server.Purchases.Single ();
+		Assert.Equal (UserData.GetValueStr ("UserID"), (string)purchase ["user"]);
+		Assert.Equal ("receipt-1", (string)purchase ["Purchase[receipt]"]);
+		Assert.Equal ("0.99", (string)purchase ["Purchase[price]"]);
+		string key = (string)Data (Wait (cb => Client.GetPaymentVerificationKey (cb)).json) ["key"];
+		Assert.Equal (key, (string)Data (Wait (cb => Client.GetPaymentVerificationKey (cb)).json) ["key"]);
+
+		UserData.RemoveKey ("UserID");
+		server.FailPaths.Add ("/api/v1/users/login");
+		Assert.False (Wait (cb => Client.VerifyReceipt ("gems_100", null, "receipt-2", cb, null)).ok);
+		Assert.Single (server.Purchases);
+	}
+
+	[Fact]
+	public void TimedEventsKeepFirstAndComplete ()
+	{
+		Login ();
+		var got = new List<(bool ok, double first, double now, bool complete)> ();
+		QuavilixClient.TimeDelegate record = (ok, first, now, complete) => got.Add ((ok, first, now, complete));
+		Client.GetServerTime ("chest", record);
+		Assert.True (Host.RunUntil (() => got.Count == 1));
+		Client.CompleteTimedEvent ("chest", record);
+		Assert.True (Host.RunUntil (() => got.Count == 2));
+		Client.ResetTimedEvent ("chest", record);
+		Assert.True (Host.RunUntil (() => got.Count == 3));
+		Assert.All (got, g => Assert.True (g.ok));
+		Assert.Equal ((got [0].first, false, true), (got [1].first, got [0].complete, got [1].complete));
+		Assert.True (got [1].now > got [0].first);
+		Assert.True (got [2].first > got [0].first);
+		Assert.False (got [2].complete);
+	}
+
+	[Fact]
+	public void UserDataComesBackAndResetDeviceGivesANewUser ()
+	{
+		string first = Login ();
+		Assert.True (Wait (cb => Client.SendUserData ("{\"level\":7}", cb)).ok);
+		Assert.Equal ("{\"level\":7}", (string)Data (Wait (cb => Client.GetUserData (cb)).json));
+		Assert.True (Wait (cb => Client.ResetDevice (cb)).ok);
+		Assert.NotEqual (first, Login ());
+	}
+
+	[Fact]
+	public void MessagesInvitesAndCampaignGems ()
+	{
+		string me = Login ();
+		var (token, lanmeza) = SignIn ();
+		Assert.Equal (me, (string)Data (Wait (cb => Client.UpdateFBToken (token, cb)).json) ["user_id"]);
+		Assert.True (Wait (cb => Client.AppRequest ("A ball for you", "Ball", "txt", "img", "send", me, lanmeza, "Ann", token,
+			new[] { lanmeza }, null, RequestObject.Ball, default(SocialActionType), cb)).ok);
+		JToken inbox = Data (Wait (cb => Client.GetAppRequests (cb)).json);
+		Assert.Equal ("A ball for you", (string)inbox.Single () ["message"]);
+		Wait (cb => Client.DeleteAppRequest ((string)inbox [0] ["id"], cb));
+		Assert.Empty (Data (Wait (cb => Client.GetAppRequests (cb)).json));
+
+		Assert.True (Wait (cb => Client.RegisterRewardedInvite (lanmeza, "L99", cb)).ok);
+		Assert.Equal ("L99", (string)server.Invites.Single () ["Invite[receiver]"]);
+		Assert.StartsWith (server.Url, (string)Data (Wait (cb => Client.GetInviteUrl (UserData.DeviceID, 5, cb)).json) ["url"]);
+		server.AddCampaign ("spring", 25);
+		Assert.Equal (25, (int)Data (Wait (cb => Client.CheckForCampaignGems ("spring", cb)).json) ["gems"]);
+		Assert.Equal (0, (int)Data (Wait (cb => Client.CheckForCampaignGems ("spring", cb)).json) ["gems"]);
+	}
+
+	[Fact]
+	public void GzippedAnswerIsDecoded ()
+	{
+		var form = new WWWForm ();
+		form.AddField ("Device[udid]", "gzip-phone");
+		var www = new WWW (server.Url + "/api/v1/users/login", form.data, new Dictionary<string, string> { { "Accept-Encoding", "gzip" } });
+		Assert.True (Host.RunUntil (() => www.isDone));
+		Assert.Equal ("gzip", www.responseHeaders ["CONTENT-ENCODING"]);
+		Assert.NotNull (Data (QuavilixClient.GetDecodedText (www)) ["user_id"]);
+	}
+
+	[Fact]
+	public void MALogKeepsReportsUntilSentInOneRequestAndDropsPast100 ()
+	{
+		MALog.Instance.Init ();
+		MALog.Track ("ev_start", "{}");
+		MALog.Flush ();
+		Assert.True (Host.RunUntil (() => PlayerPrefs.GetString ("M:Log:Reports", "") == "{}"));
+		server.Tracked.Clear ();
+
+		MALog.Track ("ev_kept", "{\"a\":1}");
+		Host.Reset ();
+		Assert.Contains ("ev_kept", PlayerPrefs.GetString ("M:Log:Reports", ""));
+		server.FailPaths.Add ("/app/track");
+		MALog.Instance.Init ();
+		MALog.Flush ();
+		Assert.True (Host.RunUntil (() => server.Requests.Contains ("/app/track")));
+		server.FailPaths.Clear ();
+		for (int i = 0; i < 120; i++)
+			MALog.Track ("ev_" + i, "{}");
+		Assert.Equal (100, JObject.Parse (PlayerPrefs.GetString ("M:Log:Reports", "")).Count);
+		MALog.Flush ();
+		Assert.True (Host.RunUntil (() => PlayerPrefs.GetString ("M:Log:Reports", "") == "{}"));
+		string[] sent = server.Tracked.Single ().Split ('\n');
+		Assert.Equal (100, sent.Length);
+		Assert.Contains (sent, r => r.Contains ("\"event\":\"ev_kept\",\"msg\":{\"a\":1}"));
+		Assert.DoesNotContain (sent, r => r.Contains ("\"ev_119\""));
+	}
+
+	[Fact]
+	public void ReportErrorFollowsTheLogLevel ()
+	{
+		SettingsData.Settings = new Dictionary<string, object> { { "minimal_log_level", "Error" } };
+		MALog.Instance.SetLogLevel ();
+		MALog.ReportError ("just a warning", "trace", LogType.Warning);
+		MALog.ReportError ("broken", "trace", LogType.Error);
+		Assert.True (Host.RunUntil (() => server.ClientErrors.Count > 0));
+		SettingsData.Settings = new Dictionary<string, object> ();
+		MALog.Instance.SetLogLevel ();
+		Assert.Contains ("broken", AndroidDevice.BugReports.Single ());
+		Assert.Equal ("brokentrace", server.ClientErrors.Single ());
+	}
+
+	[Fact]
+	public void LimitedTimeOfferAndOfferWallButtons ()
+	{
+		QuavilixBillingManager.Instance.IAPInGameProducts ["gems_100"] = Product (100, 20);
+		bool done = false;
+		OffersManager.Instance.SetLimitedTimeOffer ("rule", new Dictionary<string, object> { { "productCode", "gems_100" }, { "screenTitle", "Hurry" },
+			{ "minutesToEnd", "10" }, { "discount", "30" }, { "openPopup", "true" } }, () => done = true);
+		Assert.Equal ("120", OffersManager.Instance.LimitedOfferGemsAmountTotal);
+		Assert.NotNull (Object.FindObjectOfType<LimitedTimePromotionButtonController> ());
+		Object.FindObjectOfType<LimitedTimePromotionController> ().Close ();
+		Assert.True (done);
+
+		Host.Reset ();
+		OffersManager offers = OffersManager.Instance;
+		Assert.Equal (("gems_100", "Hurry", "100", "30"), (offers.LimitedOfferProductCode, offers.LimitedOfferScreenTitle, offers.LimitedOfferGemsAmount, offers.LimitedOfferDiscount));
+		Assert.InRange (offers.TimeUntilLimitedOfferEnd ().TotalMinutes, 9.9, 10);
+		Assert.Equal ("09:59", offers.TimeUntilLimitedOfferEndAsText ());
+		Assert.False (offers.IsCurrentLimitedTimeOfferEnded ());
+		offers.SetLimitedTimeOffer ("rule", new Dictionary<string, object> (), null);
+		Assert.InRange (offers.TimeUntilLimitedOfferEnd ().TotalHours, 23.9, 24);
+		offers.SetLimitedTimeOffer ("rule", new Dictionary<string, object> { { "minutesToEnd", "0" } }, null);
+		Assert.True (offers.IsCurrentLimitedTimeOfferEnded ());
+
+		FreeGemsController button = new GameObject ("free_gems").AddComponent<FreeGemsController> ();
+		offers.EnableOfferWallButtonOnMap (null, new Dictionary<string, object> { { "dialogMode", "OfferWall" } });
+		Assert.Equal ((true, FreeGemsMode.OfferWall), (button.Visible, button.Mode));
+		offers.EnableOfferWallButtonInStore (null, new Dictionary<string, object> ());
+		Assert.Equal ((true, FreeGemsMode.FreeGems), (offers.ShowOfferWallButtonInStore, offers.DialogMoreStore));
+	}
+
+	[Fact]
+	public void UserDataKeepsValuesTypedAsPlayerPrefsDo ()
+	{
+		UserData.SetValue ("count", 5, true);
+		UserData.SetValue ("flag", true, true);
+		Assert.Equal ("NULL", UserData.GetValueStr ("count", "NULL"));
+		Assert.Equal ((5, 1, true), (UserData.GetValueInt ("count", 0), UserData.GetValueInt ("flag", 0), UserData.GetValueBool ("flag", false)));
+		string device = UserData.DeviceID;
+		Host.Reset ();
+		Assert.Equal (device, UserData.DeviceID);
+	}
+
+	[Fact]
+	public void CallsWithoutUserOrWithRefusedAnswers ()
+	{
+		Client.GetAwards ();
+		Client.GetServerTime ("chest", (ok, first, now, complete) => { });
+		Client.UpdateFBToken ("token", (ok, json) => { });
+		Assert.False (Host.RunUntil (() => server.Requests.Count > 0, 0.3f));
+
+		string me = Login ();
+		Assert.False (Wait (cb => Client.UpdateFBToken ("forged", cb)).ok);
+		var (token, lanmeza) = SignIn ();
+		string owner = server.AddUser ("old-phone");
+		server.Users.Single (u => u.Id == owner).Lanmeza = lanmeza;
+		Assert.Equal (owner, (string)Data (Wait (cb => Client.UpdateFBToken (token, cb)).json) ["user_id"]);
+
+		server.FailPaths.Add ("/api/v1/users/" + me + "/friends");
+		Assert.False (ScoresUpdate (() => Client.GetFriendsData ()));
+		server.FailPaths.Add ("/api/v1/users/" + me + "/timed_event");
+		bool? timed = null;
+		Client.GetServerTime ("chest", (ok, first, now, complete) => timed = ok);
+		Assert.True (Host.RunUntil (() => timed != null));
+		Assert.False (timed);
+	}
+}
