@@ -15,7 +15,7 @@ public class NativeNotification
     {
         using (AndroidJavaClass dialog = new AndroidJavaClass("com.telromex.customunityproject.NativeDialog"))
         {
-            dialog.CallStatic<object>("show", title, message, cancelText, okText, onResult);
+            dialog.CallStatic("show", title, message, cancelText, okText, onResult);
         }
     }
 
