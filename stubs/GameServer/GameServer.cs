@@ -26,7 +26,6 @@ public class GameServer
 	public readonly List<User> Users = new List<User> ();
 	readonly Dictionary<string, string> tokens = new Dictionary<string, string> (); // Lanmeza token -> Lanmeza id
 	readonly Dictionary<string, JObject> timedEvents = new Dictionary<string, JObject> ();
-	readonly Dictionary<string, JObject> shortUrls = new Dictionary<string, JObject> ();
 	readonly Dictionary<string, int> campaigns = new Dictionary<string, int> ();
 	readonly HashSet<string> campaignsTaken = new HashSet<string> ();
 	readonly List<JObject> messages = new List<JObject> ();
@@ -249,9 +248,7 @@ public class GameServer
 			messages.RemoveAll (m => (string)m ["id"] == f ["msg_id"] && (string)m ["receiver"] == me.Lanmeza);
 			return Ok (null);
 		case "short":
-			string code = (++next).ToString ("x");
-			shortUrls [code] = new JObject { ["device"] = udid, ["gems"] = f ["gems"] };
-			return Ok (new JObject { ["url"] = Url + "/i/" + code });
+			return Ok (new JObject { ["url"] = Url + "/i/" + (++next).ToString ("x") });
 		}
 		return null;
 	}
