@@ -27,24 +27,25 @@ public class SocialTests : IDisposable
 
     static GameObject Lanmeza { get { return GameObject.Find("LanmezaBehaviour"); } }
 
-    // the host's part of coming back from the Lanmeza login page
-    void ComeBackFromLogin()
+    static T Popup<T>() where T : PopupController { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    // the host's part of coming back from the login page: follow it to its redirect, resume the app
+    void ComeBack(string launchUri = null)
     {
-        var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
         var page = new Uri(AndroidDevice.OpenedURLs.Last());
-        AndroidDevice.LaunchURI = http.GetAsync(server.Url + page.PathAndQuery).Result.Headers.Location.OriginalString;
+        var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+        AndroidDevice.LaunchURI = launchUri ?? http.GetAsync(server.Url + page.PathAndQuery).Result.Headers.Location.OriginalString;
         Lanmeza.SendMessage("OnApplicationPause", false);
     }
 
-    bool? Login(bool comeBack = true)
+    bool? Login(string launchUri = null)
     {
         bool? result = null;
         int opened = AndroidDevice.OpenedURLs.Count;
         social.Login("test", (ok, next) => { result = ok; if (next != null) next(); });
-        Host.RunUntil(() => result != null || AndroidDevice.OpenedURLs.Count > opened);
-        if (result == null && comeBack)
+        if (Host.RunUntil(() => result != null || AndroidDevice.OpenedURLs.Count > opened) && result == null)
         {
-            ComeBackFromLogin();
+            ComeBack(launchUri);
             Host.RunUntil(() => result != null);
         }
         return result;
@@ -53,7 +54,7 @@ public class SocialTests : IDisposable
     static int Tracked(string eventName)
     {
         string reports = PlayerPrefs.GetString("M:Log:Reports", "");
-        return (reports.Length - reports.Replace(eventName, "").Length) / eventName.Length;
+        return (reports.Length - reports.Replace("\"" + eventName + "\"", "").Length) / (eventName.Length + 2);
     }
 
     [Fact]
@@ -68,10 +69,11 @@ public class SocialTests : IDisposable
         {
             Assert.True(Login());
             Assert.True(social.IsLoggedInVisual);
+            Assert.Equal(social.Provider.UserID, server.Users.Single().Lanmeza);
             Assert.Equal(new[] { true }, told);
             Assert.Equal(5, Singleton<UserData>.Instance.Gems);
             Assert.Equal(5, Singleton<UserData>.Instance.Lives);
-            Assert.True(Host.RunUntil(() => UserData.HasKey("friends_data")));
+            Assert.True(Host.RunUntil(() => UserData.HasKey("friends_data") && server.Requests.Contains("/api/v1/users/1/update_resources")));
             Assert.Equal(restarts, RestartApp.Restarts);
 
             social.Logout();
@@ -84,22 +86,32 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
+    public void TheSameAccountOnAnotherDeviceRestartsAsItsUser()
+    {
+        Assert.True(Login());
+        string user = UserData.GetValueStr("UserID"), launchUri = AndroidDevice.LaunchURI;
+        social.Logout();
+        UserData.RemoveKey("UserID");
+        UserData.RemoveKey("DeviceID");
+        int restarts = RestartApp.Restarts;
+
+        Assert.True(Login(launchUri));
+        Assert.Equal(2, server.Users.Count);
+        Assert.Equal(user, UserData.GetValueStr("UserID"));
+        Assert.Equal(restarts + 1, RestartApp.Restarts);
+    }
+
+    [Fact]
     public void LoginFailsWithoutTokenOrNetwork()
     {
-        Assert.Null(Login(false));
-        AndroidDevice.LaunchURI = "quavilix://login?error=access_denied";
-        bool? result = null;
-        social.Login("test", (ok, next) => result = ok);
-        Lanmeza.SendMessage("OnApplicationPause", false);
-        Assert.False(result);
+        Assert.False(Login("quavilix://login?error=access_denied"));
         Assert.False(social.IsLoggedInVisual);
+        Assert.False(SocialManager.IsLoggedIn);
 
         AndroidDevice.NetworkReachable = false;
-        result = null;
-        social.Login("test", (ok, next) => result = ok);
-        Assert.False(result);
+        Assert.False(Login());
         Assert.Single(AndroidDevice.Dialogs);
-        Assert.Equal(2, AndroidDevice.OpenedURLs.Count);
+        Assert.Single(AndroidDevice.OpenedURLs);
     }
 
     [Fact]
@@ -108,37 +120,36 @@ public class SocialTests : IDisposable
         var behaviour = Lanmeza.GetComponent<LanmezaBehaviour>();
         typeof(LanmezaBehaviour).GetField("lastOnActiveUser", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(behaviour, DateTime.Now.AddMinutes(-10));
         int active = Tracked("lanmeza_active_user");
-        Host.Step();
-        Host.Step();
+        Host.RunFrames(2);
         Assert.Equal(active + 1, Tracked("lanmeza_active_user"));
 
         var provider = (LanmezaSocialProvider)social.Provider;
-        AndroidDevice.LaunchURI = "quavilix://login?token=tok%3D1&user_id=42";
+        AndroidDevice.LaunchURI = "quavilix://login?token=t%3D1&user_id=L42";
         Lanmeza.SendMessage("OnApplicationPause", false);
         Assert.False(provider.IsLoggedIn);
         provider.Login();
         Assert.True(provider.IsLoggingIn);
         Lanmeza.SendMessage("OnApplicationPause", false);
         Assert.False(provider.IsLoggingIn);
-        Assert.Equal("tok=1", provider.AccessToken);
-        Assert.Equal("42", provider.UserID);
+        Assert.Equal("t=1", provider.AccessToken);
+        Assert.Equal("L42", provider.UserID);
     }
 
     [Fact]
     public void ProfilePicturesAreFetchedOnceThenServedFromTheCache()
     {
-        string id = "pic" + Guid.NewGuid().ToString("N");
+        string id = "L" + Guid.NewGuid().ToString("N");
         string cached = (string)typeof(SocialManager).GetMethod("ImageCacheUrl", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { id });
         Sprite sprite = null;
         social.GetImage(id, (s, o) => sprite = s);
         Assert.True(Host.RunUntil(() => sprite != null));
-        Assert.True(File.Exists(cached));
+        Assert.Equal(8, sprite.texture.width);
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(cached).Take(4));
 
         server.Stop();
         Texture2D texture = null;
         social.GetImageTexture(id, (t, o) => texture = t);
-        Assert.NotNull(texture);
+        Assert.Equal(8, texture.height);
         social.RemoveImage(id);
         Assert.False(File.Exists(cached));
         object answered = null;
@@ -153,34 +164,55 @@ public class SocialTests : IDisposable
         UserData.SetValue("LastLevel", 12, true);
         UserData.SetValue("IsLoggedInGooglePlay", true, true);
         var play = GooglePlayManager.instance;
-        foreach (string id in new[] { "achievement_level_10", "achievement_level_25", SocialManager.Achievements["CatBooster"], SocialManager.Achievements["3ballsBooster"] })
+        string cat = SocialManager.Achievements["CatBooster"], balls = SocialManager.Achievements["3ballsBooster"];
+        foreach (string id in new[] { "achievement_level_10", "achievement_level_25", cat, balls })
             play.achievements[id] = new GPAchievement(id, id);
-        play.achievements["achievement_level_10"].state = GPAchievementState.STATE_UNLOCKED;
+        play.achievements[balls].state = GPAchievementState.STATE_UNLOCKED;
         GooglePlayConnection.instance.Account = new GooglePlayerTemplate("g7", "Cher");
         GooglePlayQuests.instance.quests.Add(new GP_Quest("q1", "Pop 100 pegs", GP_QuestState.ACCEPTED));
-        int unlocked = Tracked("achievement_unlocked");
+        int unlocked = Tracked("achievement_unlocked"), quests = Tracked("quest_complete");
 
         social.InitGooglePlayGames();
         Assert.Equal("g7", social.GoogleUserId);
         Assert.Equal("Cher", Singleton<UserData>.Instance.FirstName);
         Assert.Equal("", Singleton<UserData>.Instance.LastName);
         Assert.Equal(2, Tracked("achievement_unlocked") - unlocked);
+        Assert.Equal(GPAchievementState.STATE_UNLOCKED, play.achievements["achievement_level_10"].state);
+        Assert.Equal(GPAchievementState.STATE_UNLOCKED, play.achievements[cat].state);
         Assert.Equal(GPAchievementState.STATE_REVEALED, play.achievements["achievement_level_25"].state);
-        Assert.Equal(GPAchievementState.STATE_UNLOCKED, play.achievements[SocialManager.Achievements["CatBooster"]].state);
         Assert.Equal(new[] { "Accepted Quest: Pop 100 pegs" }, AndroidDevice.Toasts);
 
         GooglePlayQuests.instance.CompleteQuest("q1");
-        Assert.Equal(1, social.GetPendingCompletedQuests());
+        Assert.Equal(quests + 1, Tracked("quest_complete"));
         bool done = false;
         social.ShowCompletedQuests(() => done = true);
-        Assert.Equal("Pop 100 pegs", UnityEngine.Object.FindObjectOfType<QuestCompleteController>().Parameters["quest_name"]);
-        UnityEngine.Object.FindObjectOfType<QuestCompleteController>().Close();
+        Assert.Equal("Pop 100 pegs", Popup<QuestCompleteController>().Parameters["quest_name"]);
+        Popup<QuestCompleteController>().Close();
         Assert.True(done);
+        Assert.Equal(0, social.GetPendingCompletedQuests());
 
         social.PostGooglePlayTotalScore(0);
         Assert.Empty(play.scores);
         social.PostGooglePlayTotalScore(1200);
         Assert.Equal(1200, play.scores[SocialManager.LEADERBOARD_NAME]);
+    }
+
+    [Fact]
+    public void GooglePlayWaitsForAConnectAndSplitsFullNames()
+    {
+        social.InitGooglePlayGames();
+        Assert.Null(GooglePlayManager.instance.player);
+        social.PostGooglePlayTotalScore(50);
+        Assert.Empty(GooglePlayManager.instance.scores);
+
+        GooglePlayConnection.instance.Account = new GooglePlayerTemplate("g8", "Ada King Lovelace");
+        GooglePlayConnection.instance.connect();
+        Assert.True(social.IsLoggedInGooglePlayGames());
+        Assert.Equal("Ada", Singleton<UserData>.Instance.FirstName);
+        Assert.Equal("King Lovelace", Singleton<UserData>.Instance.LastName);
+        int unlocked = Tracked("achievement_unlocked");
+        social.ReportAchievement("achievement_unknown");
+        Assert.Equal(unlocked, Tracked("achievement_unlocked"));
     }
 
     [Fact]
@@ -193,6 +225,99 @@ public class SocialTests : IDisposable
             Assert.Equal("A ball!\nEnjoy", SocialManager.OutboxGiveBallText);
             Assert.Equal("Here's a life! Have a great day!", SocialManager.OutboxGiveLifeText);
         }
-        finally { SettingsData.Settings.Remove("outbox_give_ball_text"); }
+        finally
+        {
+            SettingsData.Settings.Remove("outbox_give_ball_text");
+            SocialManager.RefreshInboxOutboxTexts();
+        }
+    }
+
+    static SocialBallButton MakeButton()
+    {
+        var go = new GameObject("SocialBallButton");
+        go.SetActive(false);
+        var button = go.AddComponent<SocialBallButton>();
+        button.btn = go.AddComponent<MAButton>();
+        button.askFriendsText = new GameObject("askFriendsText");
+        button.playerIcon = new GameObject("playerIcon").AddComponent<SpriteRenderer>();
+        var badge = new GameObject("badge");
+        badge.AddComponent<Animator>();
+        button.PowerUpImage = badge.AddComponent<BadgeAnimationController>();
+        button.PowerUpImage.label = badge.AddComponent<tk2dTextMesh>();
+        var prefabs = new GameObject("prefabs");
+        prefabs.SetActive(false);
+        var fakeBall = new GameObject("FakeBall");
+        fakeBall.transform.SetParent(prefabs.transform);
+        button.FakeBall = fakeBall.AddComponent<FakeBallAnimation>();
+        go.SetActive(true);
+        return button;
+    }
+
+    [Fact]
+    public void SocialBallButtonAsksFriendsOrExplainsWhyNot()
+    {
+        var game = Singleton<GameManager>.Instance;
+        MakeButton().gameObject.SendMessage("OnMouseUpAsButton");
+        Assert.True(game.IsPaused);
+        Assert.Equal(InboxPopup.MessageWindowType.RequestBalls, Popup<FacebookRequestsController>().Parameters["type"]);
+        Popup<FacebookRequestsController>().Close();
+        Assert.False(game.IsPaused);
+
+        var button = MakeButton();
+        SocialBallButton.ShowSocialBall();
+        button.gameObject.SendMessage("OnMouseUpAsButton");
+        Assert.True(game.IsPaused);
+        AndroidDevice.NetworkReachable = false;
+        Popup<FacebookLoginController>().Close();
+        Assert.False(game.IsPaused);
+
+        button.RegisterButton();
+        button.gameObject.SendMessage("OnMouseUpAsButton");
+        Assert.True(game.IsPaused);
+        AndroidDevice.AnswerDialog(true);
+        Assert.False(game.IsPaused);
+    }
+
+    [Fact]
+    public void SocialBallButtonGivesAFriendsBall()
+    {
+        Assert.True(Login());
+        bool sent = false;
+        Singleton<QuavilixClient>.Instance.AppRequest("", "", "", "", "", "9", "L9", "Friend", "", new[] { social.Provider.UserID }, null, RequestObject.Ball, SocialActionType.Ask, (ok, json) => sent = ok);
+        Assert.True(Host.RunUntil(() => sent));
+        var requests = Singleton<SocialRequestsManager>.Instance.Requests;
+        Assert.True(Host.RunUntil(() => requests.Count == 1));
+        Assert.Equal("Friend", requests[0].Sender.Name);
+
+        var game = Singleton<GameManager>.Instance;
+        int balls = game.NumberOfBalls;
+        var button = MakeButton();
+        SocialBallButton.ShowSocialBall();
+        Assert.True(Host.RunUntil(() => button.playerIcon.sprite != null));
+        Assert.False(button.askFriendsText.activeSelf);
+
+        button.gameObject.SendMessage("OnMouseUpAsButton");
+        Assert.Equal("yes", game.GameEndValues["extra_ball_friend"]);
+        Assert.False(button.gameObject.activeSelf);
+        Assert.Empty(requests);
+        Assert.True(Host.RunUntil(() => game.NumberOfBalls == balls + 1 && server.Requests.Contains("/api/v1/users/del_message")));
+        Assert.Equal("FREE BALL", button.PowerUpImage.label.text);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<FakeBallAnimation>());
+        string left = null;
+        Singleton<QuavilixClient>.Instance.GetAppRequests((ok, json) => left = json);
+        Assert.True(Host.RunUntil(() => left != null));
+        Assert.Contains("\"data\":[]", left);
+    }
+
+    [Fact]
+    public void MAButtonTellsTheControllerBesideIt()
+    {
+        var go = new GameObject("SendLives");
+        go.AddComponent<MapSendLivesController>();
+        GameObject clicked = null;
+        go.AddComponent<MAButton>().OnClicked += g => clicked = g;
+        go.SendMessage("OnMouseUpAsButton");
+        Assert.Same(go, clicked);
+        Assert.Equal("map_sendlives", Popup<FacebookLoginController>().Source);
     }
 }
