@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using PS = GameManager.PlayState;
 
-public class LevelTests : IDisposable
+public class LevelTests
 {
     public LevelTests()
     {
@@ -14,13 +14,6 @@ public class LevelTests : IDisposable
         Environment.SetEnvironmentVariable("QUAVILIX_DATA", data);
         Host.Reset();
         AndroidDevice.Reset();
-    }
-
-    // unloads the scene as Unity does (OnDisable/OnDestroy), so no bomb or stick keeps listening to the next test
-    public void Dispose()
-    {
-        foreach (var t in Object.FindObjectsOfType<Transform>())
-            if (t && t.parent == null) Object.Destroy(t.gameObject);
     }
 
     static GameManager Game { get { return GameManager.Instance; } }

@@ -15,12 +15,11 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var go in GameObject.All)
+            foreach (var go in GameObject.All.ToArray())
             {
-                go.destroyed = true;
-                go.components.ForEach(c => c.destroyed = true);
+                if (go)
+                    go.DestroyTree();
             }
-            GameObject.All.Clear();
             coroutines.Clear();
             Physics2D.IgnoredPairs.Clear();
             frame = 0;
