@@ -83,8 +83,7 @@ public class MapTests : IDisposable
 	[Fact]
 	public void SendLivesOpensThePopupOnceLoggedIn()
 	{
-		var social = SocialManager.Instance;
-		social.Init();
+		SocialManager.Instance.Init();
 		var go = new GameObject("SendLives");
 		go.SetActive(false);
 		go.AddComponent<MAButton>();
@@ -117,6 +116,7 @@ public class MapTests : IDisposable
 
 		go.SendMessage("OnMouseUpAsButton");
 		Assert.Equal("map", Assert.IsType<FacebookRequestsController>(popup()).Source);
+		popup().Close();
 		Assert.Contains("map_sendlives_clicked", PlayerPrefs.GetString("M:Log:Reports"));
 	}
 }

@@ -16,6 +16,7 @@ public class RulesTests : IDisposable
 		AndroidDevice.Reset();
 		server.Start();
 		Environment.SetEnvironmentVariable("QUAVILIX_SERVER", server.Url);
+		SocialManager.Instance.Init();
 	}
 
 	public void Dispose() { server.Stop(); }
@@ -146,7 +147,7 @@ public class RulesTests : IDisposable
 			("show_daily_bonus_button", typeof(DailyBonusMapButton), false), ("show_daily_bonus_tutorial", typeof(DailyBonusMapButton), true),
 			("watch_video_ball_popup", typeof(VideoForExtraBallPopupController), true), ("watch_video_ball_reminder", typeof(WatchVideoReminder), true),
 			("show_social_ball_reminder", typeof(AskFriendsForBallReminder), true), ("booster_arrow", typeof(BoosterInGameButton), true),
-			("new_limited_offer", typeof(LimitedTimePromotionController), true), ("show_completed_quests", null, false), ("show_social_ball", null, false) })
+			("show_completed_quests", null, false), ("show_social_ball", null, false) })
 			Runs(done => new CustomActionEventReceiver().OnEvent(rule, P("actionName", action, "boosterName", "LaserBooster", "openPopup", "true"), done), opens, waits);
 		Assert.True(ball.askFriendsText.activeSelf);
 		SendLog("\"key_actionName\":\"show_social_ball\"");
@@ -160,7 +161,7 @@ public class RulesTests : IDisposable
 		Run("actionName", "enableOfferWallButtonMap");
 		Run("actionName", "enableOfferWallButtonStore");
 		Assert.True(offers.ShowOfferWallButtonOnMap && offers.ShowOfferWallButtonInStore);
-		Run("actionName", "new_limited_offer", "productCode", "gems_pack");
+		Runs(done => new CustomActionEventReceiver().OnEvent(rule, P("actionName", "new_limited_offer", "productCode", "gems_pack"), done), typeof(LimitedTimePromotionButtonController), false);
 		Assert.Equal("gems_pack", UserData.GetValueStr("LimitedOfferProductCode"));
 		Run("actionName", "user_data_setter", "lives", 5L, "name", "Ann", "vip", true);
 		Assert.Equal((5, "Ann", true, false), (UserData.GetValueInt("lives", 0), UserData.GetValueStr("name"), UserData.GetValueBool("vip", false), UserData.HasKey("actionName")));
