@@ -49,7 +49,8 @@ public class GameServer
 		}
 		Url = "http://127.0.0.1:" + port;
 		listener.Prefixes.Add (Url + "/");
-		GameData = JObject.Parse (@"{'profile':'default','settings':{'minimal_log_level':'Exception','max_lives':5,'gems_for_invite':10},'rules':[],
+		GameData = JObject.Parse (@"{'profile':'default','settings':{'minimal_log_level':'Exception','max_lives':5,'gems_for_invite':10},
+			'rules':[{'name':'offer_wall_on_map','event':'app_start','conditions':[{'descriptor':'UserData.Gems','operator':'>=','value':'0'}],'action':'custom_action','parameters':{'actionName':'enableOfferWallButtonMap'}}],
 			'products':{'gems_100':{'name':'100 Gems','rewards':[{'type':'Gems','amonut':100},{'type':'FreeGems','amonut':20}]}},
 			'screenProducts':{'gems_500':{'name':'500 Gems','gems':500}},
 			'levels':[{'url':'/data/quavilix-wonderland/levels/level_1.json','fileName':'level_1.json','version':1},
