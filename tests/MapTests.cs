@@ -18,66 +18,51 @@ public class MapTests : IDisposable
 		Environment.SetEnvironmentVariable("QUAVILIX_SERVER", server.Url);
 	}
 
-	public void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("QUAVILIX_MEMORY_MB", null);
-	}
+	public void Dispose() { server.Stop(); }
 
-	static VisibilityNotifier[] MakeMap(int count, out Map map)
+	// a map of `count` parts; Loaded() shows which parts have their image ("1") or not ("0")
+	static GameObject[] MakeMap(int count, out Map map, out Func<string> loaded)
 	{
 		map = new GameObject("Map").AddComponent<Map>();
 		map.ScrollVelocity = 3;
-		var parts = new VisibilityNotifier[count];
-		for (int i = 0; i < count; i++)
-		{
-			var go = new GameObject("part" + i);
-			go.AddComponent<SpriteRenderer>();
-			go.AddComponent<PngToTexture>();
-			parts[i] = go.AddComponent<VisibilityNotifier>();
-		}
+		var parts = Enumerable.Range(0, count).Select(i => new GameObject("part" + i)).ToArray();
+		foreach (var part in parts)
+			part.AddComponent<SpriteRenderer>().gameObject.AddComponent<PngToTexture>();
 		map.gameObject.SetActive(false);
-		map.gameObject.AddComponent<MapPartsController>().mapParts = parts;
+		map.gameObject.AddComponent<MapPartsController>().mapParts = parts.Select(p => p.AddComponent<VisibilityNotifier>()).ToArray();
 		map.gameObject.SetActive(true);
 		Host.Step();
+		loaded = () => string.Concat(parts.Select(p => p.GetComponent<SpriteRenderer>().sprite ? "1" : "0"));
 		return parts;
-	}
-
-	static string Loaded(VisibilityNotifier[] parts)
-	{
-		return string.Concat(parts.Select(p => p.GetComponent<SpriteRenderer>().sprite ? "1" : "0"));
 	}
 
 	[Fact]
 	public void MapPartsLoadAroundWhatIsInSight()
 	{
 		Environment.SetEnvironmentVariable("QUAVILIX_MEMORY_MB", "512");
-		Map map;
-		var parts = MakeMap(6, out map);
-		parts[2].gameObject.SendMessage("OnBecameVisible");
-		Assert.Equal("011100", Loaded(parts));
-		Assert.Equal((true, 0f), (UIUtils.IsLoading, map.ScrollVelocity));
+		var parts = MakeMap(6, out Map map, out Func<string> loaded);
+		Environment.SetEnvironmentVariable("QUAVILIX_MEMORY_MB", null);
+		parts[2].SendMessage("OnBecameVisible");
+		Assert.Equal(("011100", true, 0f), (loaded(), UIUtils.IsLoading, map.ScrollVelocity));
 		Host.Step();
-		Assert.Equal("001100", Loaded(parts));
+		Assert.Equal("001100", loaded());
 		Host.RunFrames(5);
-		Assert.Equal(("001111", false), (Loaded(parts), UIUtils.IsLoading));
+		Assert.Equal(("001111", false), (loaded(), UIUtils.IsLoading));
 		Assert.Equal(1, parts[2].GetComponent<SpriteRenderer>().sprite.texture.width);
 
-		parts[5].gameObject.SendMessage("OnBecameVisible");
-		parts[2].gameObject.SendMessage("OnBecameInvisible");
-		parts[0].gameObject.SendMessage("OnBecameVisible");
+		parts[5].SendMessage("OnBecameVisible");
+		parts[2].SendMessage("OnBecameInvisible");
+		parts[0].SendMessage("OnBecameVisible");
 		Host.RunFrames(6);
-		Assert.Equal("111101", Loaded(parts));
-		parts[5].gameObject.SendMessage("OnBecameInvisible");
-		Assert.Equal("111100", Loaded(parts));
+		Assert.Equal("111101", loaded());
+		parts[5].SendMessage("OnBecameInvisible");
+		Assert.Equal("111100", loaded());
 		map.gameObject.SendMessage("OnApplicationPause", true);
-		Assert.Equal("100000", Loaded(parts));
+		Assert.Equal("100000", loaded());
 
-		Environment.SetEnvironmentVariable("QUAVILIX_MEMORY_MB", null);
-		parts = MakeMap(6, out map);
-		parts[0].gameObject.SendMessage("OnBecameVisible");
+		MakeMap(6, out map, out loaded)[0].SendMessage("OnBecameVisible");
 		Host.RunFrames(6);
-		Assert.Equal("111111", Loaded(parts));
+		Assert.Equal("111111", loaded());
 	}
 
 	[Fact]
@@ -90,17 +75,16 @@ public class MapTests : IDisposable
 		go.AddComponent<MapSendLivesController>();
 		go.SetActive(true);
 		Func<PopupController> popup = UnityEngine.Object.FindObjectOfType<PopupController>;
-
+		// the button opens the login dialog; its login comes back from the sign-in page with `launchUri` (null: the page's redirect)
 		void LogIn(string launchUri)
 		{
-			int opened = AndroidDevice.OpenedURLs.Count;
 			go.SendMessage("OnMouseUpAsButton");
 			var login = Assert.IsType<FacebookLoginController>(popup());
 			login.Login();
-			Assert.True(Host.RunUntil(() => AndroidDevice.OpenedURLs.Count > opened));
-			var page = new Uri(AndroidDevice.OpenedURLs.Last());
-			var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-			AndroidDevice.LaunchURI = launchUri ?? http.GetAsync(server.Url + page.PathAndQuery).Result.Headers.Location.OriginalString;
+			Assert.True(Host.RunUntil(() => AndroidDevice.OpenedURLs.Count > 0));
+			string page = server.Url + new Uri(AndroidDevice.OpenedURLs[0]).PathAndQuery;
+			AndroidDevice.OpenedURLs.Clear();
+			AndroidDevice.LaunchURI = launchUri ?? new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }).GetAsync(page).Result.Headers.Location.OriginalString;
 			GameObject.Find("LanmezaBehaviour").SendMessage("OnApplicationPause", false);
 			Assert.True(Host.RunUntil(() => !login));
 		}
@@ -110,9 +94,8 @@ public class MapTests : IDisposable
 		LogIn(null);
 		Assert.True(UIUtils.IsLoading);
 		Assert.True(Host.RunUntil(() => !UIUtils.IsLoading));
-		var sendLives = Assert.IsType<FacebookRequestsController>(popup());
-		Assert.Equal(InboxPopup.MessageWindowType.SendLives, sendLives.Parameters["type"]);
-		sendLives.Close();
+		Assert.Equal(InboxPopup.MessageWindowType.SendLives, Assert.IsType<FacebookRequestsController>(popup()).Parameters["type"]);
+		popup().Close();
 
 		go.SendMessage("OnMouseUpAsButton");
 		Assert.Equal("map", Assert.IsType<FacebookRequestsController>(popup()).Source);

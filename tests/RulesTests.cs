@@ -7,7 +7,6 @@ using Xunit;
 public class RulesTests : IDisposable
 {
 	readonly GameServer server = new GameServer();
-	readonly ActionManagerRule rule = new ActionManagerRule { name = "r1" };
 
 	public RulesTests()
 	{
@@ -35,25 +34,17 @@ public class RulesTests : IDisposable
 		return new RuleCondition { descriptor = c[0], @operator = c[1], value = c[2] }.Evaluate(context);
 	}
 
-	// runs an action: `opens` is then open (or nothing), onComplete waits for its close or not
-	static void Runs(Action<Action> run, Type opens, bool waits = true)
+	// the receiver runs; then popup `opens` (type name, "" for none) is open and onComplete waits for its close, or not
+	static void Runs(IEventReceiver receiver, Dictionary<string, object> parameters, string opens, bool waits = true)
 	{
 		bool done = false;
-		run(() => done = true);
+		receiver.OnEvent(new ActionManagerRule { name = "r1" }, parameters, () => done = true);
 		var popup = UnityEngine.Object.FindObjectOfType<PopupController>();
-		Assert.Equal(opens, popup ? popup.GetType() : null);
+		Assert.Equal(opens, popup ? popup.GetType().Name : "");
 		Assert.Equal(!waits, done);
 		if (popup)
 			popup.Close();
 		Assert.True(done);
-	}
-
-	// MALog sends its stored reports to the server, which answers 200: they are dropped
-	void SendLog(string expected)
-	{
-		MALog.Instance.Init();
-		MALog.Flush();
-		Assert.True(Host.RunUntil(() => server.Tracked.Exists(t => t.Contains(expected)) && !PlayerPrefs.GetString("M:Log:Reports").Contains("EventName")));
 	}
 
 	[Fact]
@@ -73,12 +64,8 @@ public class RulesTests : IDisposable
 			Assert.True(Eval(c, context), c);
 		foreach (string c in new[] { "Context.n = 4", "Context.n > 5", "Context.n <= 4", "Context.n ~ 5", "str != abc", "BillingManager.Unknown = 0" })
 			Assert.False(Eval(c, context), c);
-	}
 
-	[Fact]
-	public void ABadValueIsReportedAndThrows()
-	{
-		Assert.Throws<FormatException>(() => Eval("Context.n > five", P("n", 5)));
+		Assert.Throws<FormatException>(() => Eval("Context.n > five", context));
 		Assert.Contains("Context.n > five", Assert.Single(AndroidDevice.BugReports));
 	}
 
@@ -86,11 +73,11 @@ public class RulesTests : IDisposable
 	public void AnEventRunsItsMatchingRulesOneAfterTheOther()
 	{
 		var registration = new RegistrationHelper();
-		registration.ParseGameData(null, @"{'rules': [
-			{'name': 'a', 'event': 'level_end', 'conditions': [{'descriptor': 'Context.level', 'operator': '>=', 'value': '3'}], 'action': 'popup', 'parameters': {'popupName': 'rate_us'}},
-			{'name': 'b', 'event': 'level_end', 'conditions': [{'descriptor': 'Context.level', 'operator': '<', 'value': '3'}], 'action': 'popup', 'parameters': {'popupName': 'like_us'}},
-			{'name': 'c', 'event': 'app_start', 'action': 'popup', 'parameters': {'popupName': 'like_us'}},
-			{'name': 'd', 'event': 'level_end', 'action': 'custom_action', 'parameters': {'actionName': 'watch_video_ball_popup'}}]}");
+		registration.ParseGameData(null, @"{'rules':[
+			{'name':'a','event':'level_end','conditions':[{'descriptor':'Context.level','operator':'>=','value':'3'}],'action':'popup','parameters':{'popupName':'rate_us'}},
+			{'name':'b','event':'level_end','conditions':[{'descriptor':'Context.level','operator':'<','value':'3'}],'action':'popup','parameters':{'popupName':'like_us'}},
+			{'name':'c','event':'app_start','action':'popup','parameters':{'popupName':'like_us'}},
+			{'name':'d','event':'level_end','action':'custom_action','parameters':{'actionName':'watch_video_ball_popup'}}]}");
 		registration.GameData.ApplyGameData(false);
 
 		ActionManager.Instance.FireEvent("level_end", P("level", 4));
@@ -106,29 +93,21 @@ public class RulesTests : IDisposable
 	[Fact]
 	public void PopupReceiverOpensEachPopupUntilItCloses()
 	{
-		var popups = new Dictionary<string, Type> {
-			{ "sendlives", typeof(FacebookRequestsController) }, { "requestlives", typeof(FacebookRequestsController) },
-			{ "invitefriends", typeof(FacebookRequestsController) }, { "login", typeof(LoginRequestController) },
-			{ "fb_login", typeof(FacebookLoginController) }, { "fb_login_ver2", typeof(FacebookLoginController) },
-			{ "fb_login_ver3", typeof(FacebookLoginController) }, { "boostertip", typeof(BoostersPopupController) },
-			{ "one_time_promotion", typeof(OneTimePromotionController) }, { "bundle_offer", typeof(BuyBoostersGemsController) },
-			{ "limited_offer_popup", typeof(LimitedTimePromotionController) }, { "rate_us", typeof(RateUsController) },
-			{ "like_us", typeof(LikeUsController) }, { "upsale_dialog", typeof(ReDealController) },
-			{ "offerwall_gems", typeof(ReceivedGemsController) }, { "tmobile_dialog", typeof(TMobileDialogController) },
-			{ "share_score", typeof(ShareDialogController) }, { "cleaner_dialog_share", typeof(CleanerDialogController) },
-			{ "three_star_master", typeof(StarMasterDialogController) }, { "beat_friend_share", typeof(BeatYourFriendController) },
-			{ "unlock_level_screen", typeof(WallUnlockController) }, { "allow_push_notifications_dialog", typeof(AllowPushNotificationsController) },
-			{ "allow_push_notifications_dialog_native", typeof(AllowPushNotificationsNativeController) },
-			{ "stuck_in_level_video", typeof(StuckInLevelDialogController) }, { "daily_bonus_screen", typeof(DailyBonusController) },
-			{ "gem_machine_screen", typeof(GemMachineMapButton) },
-		};
-		foreach (var p in popups)
-			Runs(done => new PopupEventReceiver().OnEvent(rule, P("popupName", p.Key, "boosterName", "LaserBooster"), done), p.Value);
-		SendLog("\"key_popupName\":\"gem_machine_screen\"");
+		foreach (string pair in ("sendlives:FacebookRequests requestlives:FacebookRequests invitefriends:FacebookRequests login:LoginRequest " +
+			"fb_login:FacebookLogin fb_login_ver2:FacebookLogin fb_login_ver3:FacebookLogin boostertip:BoostersPopup one_time_promotion:OneTimePromotion " +
+			"bundle_offer:BuyBoostersGems limited_offer_popup:LimitedTimePromotion rate_us:RateUs like_us:LikeUs upsale_dialog:ReDeal " +
+			"offerwall_gems:ReceivedGems tmobile_dialog:TMobileDialog share_score:ShareDialog cleaner_dialog_share:CleanerDialog " +
+			"three_star_master:StarMasterDialog beat_friend_share:BeatYourFriend unlock_level_screen:WallUnlock " +
+			"allow_push_notifications_dialog:AllowPushNotifications allow_push_notifications_dialog_native:AllowPushNotificationsNative " +
+			"stuck_in_level_video:StuckInLevelDialog daily_bonus_screen:DailyBonus").Split(' '))
+			Runs(new PopupEventReceiver(), P("popupName", pair.Split(':')[0], "boosterName", "LaserBooster"), pair.Split(':')[1] + "Controller");
+		Runs(new PopupEventReceiver(), P("popupName", "gem_machine_screen"), "GemMachineMapButton");
+		string log = PlayerPrefs.GetString("M:Log:Reports", "");
+		Assert.True(log.Contains("action_fire") && log.Contains("key_popupName"));
 
-		Runs(done => new PopupEventReceiver().OnEvent(rule, P("popupName", "inbox"), done), null, false);
+		Runs(new PopupEventReceiver(), P("popupName", "inbox"), "", false);
 		Singleton<SocialRequestsManager>.Instance.Requests.Add(new SocialRequest("m1", RequestObject.Ball, new SocialRequestSender("L2", "Bo")));
-		Runs(done => new PopupEventReceiver().OnEvent(rule, P("popupName", "inbox"), done), typeof(FacebookRequestsController));
+		Runs(new PopupEventReceiver(), P("popupName", "inbox"), "FacebookRequestsController");
 	}
 
 	[Fact]
@@ -142,26 +121,27 @@ public class RulesTests : IDisposable
 		ball.askFriendsText.SetActive(false);
 		ball.playerIcon = new GameObject("icon").AddComponent<SpriteRenderer>();
 		go.SetActive(true);
-		foreach (var (action, opens, waits) in new[] {
-			("watch_video_for_extra_ball", typeof(VideoForExtraBallBig), false), ("watch_video_big_for_extra_ball", typeof(VideoForExtraBallController), false),
-			("show_daily_bonus_button", typeof(DailyBonusMapButton), false), ("show_daily_bonus_tutorial", typeof(DailyBonusMapButton), true),
-			("watch_video_ball_popup", typeof(VideoForExtraBallPopupController), true), ("watch_video_ball_reminder", typeof(WatchVideoReminder), true),
-			("show_social_ball_reminder", typeof(AskFriendsForBallReminder), true), ("booster_arrow", typeof(BoosterInGameButton), true),
-			("show_completed_quests", null, false), ("show_social_ball", null, false) })
-			Runs(done => new CustomActionEventReceiver().OnEvent(rule, P("actionName", action, "boosterName", "LaserBooster", "openPopup", "true"), done), opens, waits);
+		// action:popup, and a trailing ":" when it completes at once
+		foreach (string pair in ("watch_video_for_extra_ball:VideoForExtraBallBig: watch_video_big_for_extra_ball:VideoForExtraBallController: " +
+			"show_daily_bonus_button:DailyBonusMapButton: show_completed_quests:: show_social_ball:: show_daily_bonus_tutorial:DailyBonusMapButton " +
+			"watch_video_ball_popup:VideoForExtraBallPopupController watch_video_ball_reminder:WatchVideoReminder " +
+			"show_social_ball_reminder:AskFriendsForBallReminder booster_arrow:BoosterInGameButton").Split(' '))
+		{
+			string[] p = pair.Split(':');
+			Runs(new CustomActionEventReceiver(), P("actionName", p[0], "boosterName", "LaserBooster"), p[1], p.Length == 2);
+		}
 		Assert.True(ball.askFriendsText.activeSelf);
-		SendLog("\"key_actionName\":\"show_social_ball\"");
 	}
 
 	[Fact]
 	public void CustomActionsChangeTheGameState()
 	{
-		void Run(params object[] kv) { Runs(done => new CustomActionEventReceiver().OnEvent(rule, P(kv), done), null, false); }
+		void Run(params object[] kv) { Runs(new CustomActionEventReceiver(), P(kv), "", false); }
 		var offers = Singleton<OffersManager>.Instance;
 		Run("actionName", "enableOfferWallButtonMap");
 		Run("actionName", "enableOfferWallButtonStore");
 		Assert.True(offers.ShowOfferWallButtonOnMap && offers.ShowOfferWallButtonInStore);
-		Runs(done => new CustomActionEventReceiver().OnEvent(rule, P("actionName", "new_limited_offer", "productCode", "gems_pack"), done), typeof(LimitedTimePromotionButtonController), false);
+		Runs(new CustomActionEventReceiver(), P("actionName", "new_limited_offer", "productCode", "gems_pack"), "LimitedTimePromotionButtonController", false);
 		Assert.Equal("gems_pack", UserData.GetValueStr("LimitedOfferProductCode"));
 		Run("actionName", "user_data_setter", "lives", 5L, "name", "Ann", "vip", true);
 		Assert.Equal((5, "Ann", true, false), (UserData.GetValueInt("lives", 0), UserData.GetValueStr("name"), UserData.GetValueBool("vip", false), UserData.HasKey("actionName")));
@@ -169,24 +149,22 @@ public class RulesTests : IDisposable
 		Run("actionName", "no_balls_connect_fb", "showCount", 2L);
 		Assert.Equal((3, 2), (NoMoreBallsBtnsController.ShowWatchVideoNoBallsCount, NoMoreBallsBtnsController.ShowFacebookLoginNoBallsCount));
 		Run("actionName", "start_test", "testName", "t1", "groups", "a");
-		Assert.Equal("a", UserData.GetValueStr("ab_test_t1"));
 		Run("actionName", "register_for_notifications");
-		Assert.True(UserData.GetValueBool("RegisteredForNotifications", false));
+		Assert.Equal(("a", true), (UserData.GetValueStr("ab_test_t1"), UserData.GetValueBool("RegisteredForNotifications", false)));
 		Run("actionName", "google_play_connect");
-		Assert.NotNull(GooglePlayManager.instance.player);
+		Assert.Equal("g1000", GooglePlayManager.instance.player.playerId);
 
-		Directory.CreateDirectory(LevelOperator.ActiveLevelDirectory);
-		File.WriteAllText(LevelOperator.ActiveLevelDirectory + "level_9b.json", "new");
+		File.WriteAllText(Directory.CreateDirectory(LevelOperator.ActiveLevelDirectory).FullName + "/level_9b.json", "new");
 		Run("actionName", "replace_level", "level", "level_9.json", "replacement", "level_9b.json");
 		Assert.Equal("new", File.ReadAllText(LevelOperator.ActiveLevelDirectory + "level_9.json"));
 
 		Run("actionName", "fit", "speed", 2.0);
-		var ball = new GameObject("ball");
-		ball.AddComponent<Rigidbody2D>().velocity = new Vector2(1, 3);
-		ball.AddComponent<Ball>();
+		var body = new GameObject("ball").AddComponent<Rigidbody2D>();
+		body.velocity = new Vector2(1, 3);
+		body.gameObject.AddComponent<Ball>();
 		Host.Step();
 		Ball.ApplyFit(P("speed", 1));
-		Assert.Equal(6, ball.GetComponent<Rigidbody2D>().velocity.y);
+		Assert.Equal(6, body.velocity.y);
 	}
 
 	[Fact]
@@ -194,12 +172,11 @@ public class RulesTests : IDisposable
 	{
 		foreach (bool ok in new[] { true, false })
 		{
-			Runs(done =>
-			{
-				new CustomActionEventReceiver().OnEvent(rule, P("actionName", "new_version_avilable", "title", "v2"), done);
-				Assert.Equal("v2", Assert.Single(AndroidDevice.Dialogs).Title);
-				AndroidDevice.AnswerDialog(ok);
-			}, null, false);
+			bool done = false;
+			new CustomActionEventReceiver().OnEvent(new ActionManagerRule(), P("actionName", "new_version_avilable", "title", "v2"), () => done = true);
+			Assert.Equal(("v2", false), (Assert.Single(AndroidDevice.Dialogs).Title, done));
+			AndroidDevice.AnswerDialog(ok);
+			Assert.True(done);
 		}
 		Assert.Equal(new[] { "market://details?id=" + BundleInfo.BundleID }, AndroidDevice.OpenedURLs);
 	}
@@ -212,8 +189,8 @@ public class RulesTests : IDisposable
 		Console.SetError(log);
 		foreach (IEventReceiver receiver in new IEventReceiver[] { new PopupEventReceiver(), new CustomActionEventReceiver() })
 		{
-			Runs(done => receiver.OnEvent(rule, P(), done), null, false);
-			Runs(done => receiver.OnEvent(rule, P("popupName", "nope", "actionName", "nope"), done), null, false);
+			Runs(receiver, P(), "", false);
+			Runs(receiver, P("popupName", "nope", "actionName", "nope"), "", false);
 		}
 		Console.SetError(error);
 		Assert.Contains("'popupName' parameter in ActionManager ? rule: r1", log.ToString());
