@@ -23,7 +23,7 @@ public class StartTests
 			Assert.True(File.Exists(LevelOperator.ActiveLevelDirectory + "level_1.json"));
 			Assert.Equal(10, SettingsData.GetDefaultInt("gems_for_invite", 0));
 			Assert.True(Singleton<OffersManager>.Instance.ShowOfferWallButtonOnMap);
-			Assert.True(Host.RunUntil(() => server.Tracked.Count > 0));
+			Assert.True(Host.RunUntil(() => server.Tracked.Count > 0 && !PlayerPrefs.GetString("M:Log:Reports", "").Contains("action_fire")));
 		}
 		finally
 		{

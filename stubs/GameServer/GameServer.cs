@@ -64,14 +64,12 @@ public class GameServer
 		listener.Start ();
 		new Thread (() => {
 			while (listener.IsListening) {
-				HttpListenerContext c;
 				try {
-					c = listener.GetContext ();
+					HttpListenerContext c = listener.GetContext ();
+					lock (this)
+						Handle (c);
 				} catch (Exception) {
-					return;
 				}
-				lock (this)
-					Handle (c);
 			}
 		}) { IsBackground = true }.Start ();
 	}
