@@ -5,17 +5,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 using PS = GameManager.PlayState;
 
-public class LevelTests
+public class LevelTests : GameTest
 {
-    public LevelTests()
-    {
-        string data = Path.Combine(Path.GetTempPath(), "quavilix-level-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(data);
-        Environment.SetEnvironmentVariable("QUAVILIX_DATA", data);
-        Host.Reset();
-        AndroidDevice.Reset();
-    }
-
     static GameManager Game { get { return GameManager.Instance; } }
 
     // as a scene holds it: components added and set while inactive, then activated

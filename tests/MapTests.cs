@@ -5,21 +5,8 @@ using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
-public class MapTests : IDisposable
+public class MapTests : GameTest
 {
-	readonly GameServer server = new GameServer();
-
-	public MapTests()
-	{
-		Environment.SetEnvironmentVariable("QUAVILIX_DATA", Directory.CreateTempSubdirectory().FullName);
-		Host.Reset();
-		AndroidDevice.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("QUAVILIX_SERVER", server.Url);
-	}
-
-	public void Dispose() { server.Stop(); }
-
 	// a map of `count` parts; Loaded() shows which parts have their image ("1") or not ("0")
 	static GameObject[] MakeMap(int count, out Map map, out Func<string> loaded)
 	{

@@ -4,21 +4,12 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class RulesTests : IDisposable
+public class RulesTests : GameTest
 {
-	readonly GameServer server = new GameServer();
-
 	public RulesTests()
 	{
-		Environment.SetEnvironmentVariable("QUAVILIX_DATA", Directory.CreateTempSubdirectory().FullName);
-		Host.Reset();
-		AndroidDevice.Reset();
-		server.Start();
-		Environment.SetEnvironmentVariable("QUAVILIX_SERVER", server.Url);
 		SocialManager.Instance.Init();
 	}
-
-	public void Dispose() { server.Stop(); }
 
 	static Dictionary<string, object> P(params object[] kv)
 	{

@@ -9,25 +9,9 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class ServerTests : IDisposable
+public class ServerTests : GameTest
 {
-	readonly GameServer server = new GameServer ();
-
 	static QuavilixClient Client { get { return QuavilixClient.Instance; } }
-
-	public ServerTests ()
-	{
-		Environment.SetEnvironmentVariable ("QUAVILIX_DATA", Directory.CreateTempSubdirectory ().FullName);
-		Host.Reset ();
-		AndroidDevice.Reset ();
-		server.Start ();
-		Environment.SetEnvironmentVariable ("QUAVILIX_SERVER", server.Url);
-	}
-
-	public void Dispose ()
-	{
-		server.Stop ();
-	}
 
 	static (bool ok, string json) Wait (Action<QuavilixClient.RequestDelegate> call)
 	{

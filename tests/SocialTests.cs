@@ -7,23 +7,15 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class SocialTests : IDisposable
+public class SocialTests : GameTest
 {
-    readonly GameServer server = new GameServer();
     readonly SocialManager social;
 
     public SocialTests()
     {
-        Environment.SetEnvironmentVariable("QUAVILIX_DATA", Directory.CreateTempSubdirectory().FullName);
-        Host.Reset();
-        AndroidDevice.Reset();
-        server.Start();
-        Environment.SetEnvironmentVariable("QUAVILIX_SERVER", server.Url);
         social = SocialManager.Instance;
         social.Init();
     }
-
-    public void Dispose() { server.Stop(); }
 
     static GameObject Lanmeza { get { return GameObject.Find("LanmezaBehaviour"); } }
 
