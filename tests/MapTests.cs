@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -69,10 +67,8 @@ public class MapTests : GameTest
 			var login = Assert.IsType<FacebookLoginController>(popup());
 			login.Login();
 			Assert.True(Host.RunUntil(() => AndroidDevice.OpenedURLs.Count > 0));
-			string page = server.Url + new Uri(AndroidDevice.OpenedURLs[0]).PathAndQuery;
+			ComeBack(launchUri);
 			AndroidDevice.OpenedURLs.Clear();
-			AndroidDevice.LaunchURI = launchUri ?? new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }).GetAsync(page).Result.Headers.Location.OriginalString;
-			GameObject.Find("LanmezaBehaviour").SendMessage("OnApplicationPause", false);
 			Assert.True(Host.RunUntil(() => !login));
 		}
 		LogIn("quavilix://login?error=access_denied");

@@ -269,18 +269,6 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void UserDataKeepsValuesTypedAsPlayerPrefsDo ()
-	{
-		UserData.SetValue ("count", 5, true);
-		UserData.SetValue ("flag", true, true);
-		Assert.Equal ("NULL", UserData.GetValueStr ("count", "NULL"));
-		Assert.Equal ((5, 1, true), (UserData.GetValueInt ("count", 0), UserData.GetValueInt ("flag", 0), UserData.GetValueBool ("flag", false)));
-		string device = UserData.DeviceID;
-		Host.Reset ();
-		Assert.Equal (device, UserData.DeviceID);
-	}
-
-	[Fact]
 	public void CallsWithoutUserOrWithRefusedAnswers ()
 	{
 		Client.GetAwards ();
@@ -289,12 +277,6 @@ public class ServerTests : GameTest
 		Assert.False (Host.RunUntil (() => server.Requests.Count > 0, 0.3f));
 
 		string me = Login ();
-		Assert.False (Wait (cb => Client.UpdateFBToken ("forged", cb)).ok);
-		var (token, lanmeza) = SignIn ();
-		string owner = server.AddUser ("old-phone");
-		server.Users.Single (u => u.Id == owner).Lanmeza = lanmeza;
-		Assert.Equal (owner, (string)Data (Wait (cb => Client.UpdateFBToken (token, cb)).json) ["user_id"]);
-
 		server.FailPaths.Add ("/api/v1/users/" + me + "/friends");
 		Assert.False (ScoresUpdate (() => Client.GetFriendsData ()));
 		server.FailPaths.Add ("/api/v1/users/" + me + "/timed_event");

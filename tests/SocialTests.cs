@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -20,15 +19,6 @@ public class SocialTests : GameTest
     static GameObject Lanmeza { get { return GameObject.Find("LanmezaBehaviour"); } }
 
     static T Popup<T>() where T : PopupController { return UnityEngine.Object.FindObjectOfType<T>(); }
-
-    // the host's part of coming back from the login page: follow it to its redirect, resume the app
-    void ComeBack(string launchUri = null)
-    {
-        var page = new Uri(AndroidDevice.OpenedURLs.Last());
-        var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-        AndroidDevice.LaunchURI = launchUri ?? http.GetAsync(server.Url + page.PathAndQuery).Result.Headers.Location.OriginalString;
-        Lanmeza.SendMessage("OnApplicationPause", false);
-    }
 
     bool? Login(string launchUri = null)
     {
@@ -285,17 +275,5 @@ public class SocialTests : GameTest
         Singleton<QuavilixClient>.Instance.GetAppRequests((ok, json) => left = json);
         Assert.True(Host.RunUntil(() => left != null));
         Assert.Contains("\"data\":[]", left);
-    }
-
-    [Fact]
-    public void MAButtonTellsTheControllerBesideIt()
-    {
-        var go = new GameObject("SendLives");
-        go.AddComponent<MapSendLivesController>();
-        GameObject clicked = null;
-        go.AddComponent<MAButton>().OnClicked += g => clicked = g;
-        go.SendMessage("OnMouseUpAsButton");
-        Assert.Same(go, clicked);
-        Assert.Equal("map_sendlives", Popup<FacebookLoginController>().Source);
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +20,15 @@ public class GameTest : IDisposable
 		AndroidDevice.Reset();
 		server.Start();
 		Environment.SetEnvironmentVariable("QUAVILIX_SERVER", server.Url);
+	}
+
+	// The host's part of coming back from the sign-in page the game opened: its redirect (or launchUri) is the launch URI.
+	protected void ComeBack(string launchUri = null)
+	{
+		var page = new Uri(AndroidDevice.OpenedURLs.Last());
+		var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+		AndroidDevice.LaunchURI = launchUri ?? http.GetAsync(server.Url + page.PathAndQuery).Result.Headers.Location.OriginalString;
+		GameObject.Find("LanmezaBehaviour").SendMessage("OnApplicationPause", false);
 	}
 
 	public void Dispose()
