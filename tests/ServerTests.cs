@@ -88,7 +88,8 @@ public class ServerTests : GameTest
 	[Fact]
 	public void ScoresAreSentAndFriendsScoresRead ()
 	{
-		ScoresDataHelper.Instance.SetScore (3, 1500);
+		UserData.SetValue ("player_scores", "{\"3\":1500}", true);
+		ScoresDataHelper.Instance.DataModified = true;
 		Client.UpdatePlayerScores ();
 		Assert.True (Host.RunUntil (() => !ScoresDataHelper.Instance.DataModified));
 		string me = UserData.GetValueStr ("UserID");

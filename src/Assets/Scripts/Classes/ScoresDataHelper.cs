@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 /// <summary>
@@ -14,16 +13,6 @@ public class ScoresDataHelper
 
     public bool DataModified { get; set; }
     public Dictionary<string, Dictionary<string, int>> FriendsScores = new Dictionary<string, Dictionary<string, int>>();
-
-    public void SetScore(int level, int score)
-    {
-        var scores = JsonConvert.DeserializeObject<Dictionary<string, int>>(WritePlayerScoresJSON());
-        int best;
-        scores.TryGetValue(level.ToString(), out best);
-        scores[level.ToString()] = Math.Max(best, score);
-        UserData.SetValue("player_scores", JsonConvert.SerializeObject(scores), true);
-        DataModified = true;
-    }
 
     public string WritePlayerScoresJSON()
     {
