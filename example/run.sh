@@ -8,5 +8,5 @@ dotnet build -v q example/Example.csproj >/dev/null
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$PORT" &
 SERVER=$!
 trap 'kill $SERVER' EXIT
-sleep 1
+for i in $(seq 100); do (echo > "/dev/tcp/127.0.0.1/$PORT") 2>/dev/null && break; sleep 0.1; done
 QUAVILIX_SERVER="http://127.0.0.1:$PORT" dotnet example/bin/Debug/net10.0/Example.dll
