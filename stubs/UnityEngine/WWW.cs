@@ -16,7 +16,7 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, null, null) { }
 
-        public WWW(string url, WWWForm form) : this(url, form.data, new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
+        public WWW(string url, WWWForm form) : this(url, form.data, null) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -46,13 +46,7 @@ namespace UnityEngine
                     request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
                 }
                 foreach (var h in headers ?? new Dictionary<string, string>())
-                {
-                    if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
-                    {
-                        request.Content.Headers.Remove(h.Key);
-                        request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                    }
-                }
+                    request.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 using (var response = await client.SendAsync(request))
                 {
                     bytes = await response.Content.ReadAsByteArrayAsync();
