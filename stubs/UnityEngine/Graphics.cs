@@ -1,4 +1,6 @@
 // Stand-in of Unity's engine for running the game's scripts here: textures, sprites and renderers as recorded state.
+using System;
+using System.Buffers.Binary;
 using System.IO;
 using System.IO.Compression;
 using ICSharpCode.SharpZipLib.Checksum;
@@ -30,8 +32,8 @@ namespace UnityEngine
             if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G')
                 return false;
             png = data;
-            width = BigEndian(data, 16);
-            height = BigEndian(data, 20);
+            width = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(16));
+            height = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(20));
             return true;
         }
 
@@ -40,22 +42,14 @@ namespace UnityEngine
             return png ?? BlankPng();
         }
 
-        static int BigEndian(byte[] data, int at)
-        {
-            return data[at] << 24 | data[at + 1] << 16 | data[at + 2] << 8 | data[at + 3];
-        }
-
         byte[] BlankPng()
         {
             var pixels = new MemoryStream();
             using (var zlib = new ZLibStream(pixels, CompressionLevel.Optimal, true))
                 zlib.Write(new byte[height * (1 + 3 * width)]);
             var header = new byte[] { 0, 0, 0, 0, 0, 0, 0, 0, 8, 2, 0, 0, 0 };
-            for (int i = 0; i < 4; i++)
-            {
-                header[i] = (byte)(width >> (24 - 8 * i));
-                header[4 + i] = (byte)(height >> (24 - 8 * i));
-            }
+            BinaryPrimitives.WriteInt32BigEndian(header, width);
+            BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
             var file = new MemoryStream();
             file.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
             Chunk(file, "IHDR", header);
