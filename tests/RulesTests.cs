@@ -104,14 +104,8 @@ public class RulesTests : GameTest
 	[Fact]
 	public void CustomActionsOpenTheirButtonsAndPopups()
 	{
-		var go = new GameObject("SocialBallButton");
-		go.SetActive(false);
-		var ball = go.AddComponent<SocialBallButton>();
-		ball.btn = go.AddComponent<MAButton>();
-		ball.askFriendsText = new GameObject("text");
+		var ball = MakeSocialBallButton();
 		ball.askFriendsText.SetActive(false);
-		ball.playerIcon = new GameObject("icon").AddComponent<SpriteRenderer>();
-		go.SetActive(true);
 		// action:popup, and a trailing ":" when it completes at once
 		foreach (string pair in ("watch_video_for_extra_ball:VideoForExtraBallBig: watch_video_big_for_extra_ball:VideoForExtraBallController: " +
 			"show_daily_bonus_button:DailyBonusMapButton: show_completed_quests:: show_social_ball:: show_daily_bonus_tutorial:DailyBonusMapButton " +

@@ -201,37 +201,17 @@ public class SocialTests : GameTest
         Assert.Equal("Here's a life! Have a great day!", SocialManager.OutboxGiveLifeText);
     }
 
-    static SocialBallButton MakeButton()
-    {
-        var go = new GameObject("SocialBallButton");
-        go.SetActive(false);
-        var button = go.AddComponent<SocialBallButton>();
-        button.btn = go.AddComponent<MAButton>();
-        button.askFriendsText = new GameObject("text");
-        button.playerIcon = new GameObject("icon").AddComponent<SpriteRenderer>();
-        var badge = new GameObject("badge");
-        badge.AddComponent<Animator>();
-        button.PowerUpImage = badge.AddComponent<BadgeAnimationController>();
-        button.PowerUpImage.label = badge.AddComponent<tk2dTextMesh>();
-        var prefab = new GameObject("FakeBall"); // a prefab: under an inactive parent
-        prefab.transform.SetParent(new GameObject("prefabs").transform);
-        prefab.transform.parent.gameObject.SetActive(false);
-        button.FakeBall = prefab.AddComponent<FakeBallAnimation>();
-        go.SetActive(true);
-        return button;
-    }
-
     [Fact]
     public void SocialBallButtonAsksFriendsOrExplainsWhyNot()
     {
         var game = Singleton<GameManager>.Instance;
-        MakeButton().gameObject.SendMessage("OnMouseUpAsButton");
+        MakeSocialBallButton().gameObject.SendMessage("OnMouseUpAsButton");
         Assert.True(game.IsPaused);
         Assert.Equal(InboxPopup.MessageWindowType.RequestBalls, Popup<FacebookRequestsController>().Parameters["type"]);
         Popup<FacebookRequestsController>().Close();
         Assert.False(game.IsPaused);
 
-        var button = MakeButton();
+        var button = MakeSocialBallButton();
         SocialBallButton.ShowSocialBall();
         button.gameObject.SendMessage("OnMouseUpAsButton");
         Assert.True(game.IsPaused);
@@ -259,7 +239,7 @@ public class SocialTests : GameTest
 
         var game = Singleton<GameManager>.Instance;
         int balls = game.NumberOfBalls;
-        var button = MakeButton();
+        var button = MakeSocialBallButton();
         SocialBallButton.ShowSocialBall();
         Assert.True(Host.RunUntil(() => button.playerIcon.sprite != null));
         Assert.False(button.askFriendsText.activeSelf);

@@ -31,6 +31,27 @@ public class GameTest : IDisposable
 		GameObject.Find("LanmezaBehaviour").SendMessage("OnApplicationPause", false);
 	}
 
+	// the level's social ball button, as the scene holds it
+	protected static SocialBallButton MakeSocialBallButton()
+	{
+		var go = new GameObject("SocialBallButton");
+		go.SetActive(false);
+		var button = go.AddComponent<SocialBallButton>();
+		button.btn = go.AddComponent<MAButton>();
+		button.askFriendsText = new GameObject("text");
+		button.playerIcon = new GameObject("icon").AddComponent<SpriteRenderer>();
+		var badge = new GameObject("badge");
+		badge.AddComponent<Animator>();
+		button.PowerUpImage = badge.AddComponent<BadgeAnimationController>();
+		button.PowerUpImage.label = badge.AddComponent<tk2dTextMesh>();
+		var prefab = new GameObject("FakeBall"); // a prefab: under an inactive parent
+		prefab.transform.SetParent(new GameObject("prefabs").transform);
+		prefab.transform.parent.gameObject.SetActive(false);
+		button.FakeBall = prefab.AddComponent<FakeBallAnimation>();
+		go.SetActive(true);
+		return button;
+	}
+
 	public void Dispose()
 	{
 		server.Stop();
