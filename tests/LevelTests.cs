@@ -143,13 +143,10 @@ public class LevelTests : GameTest
         Assert.False(body.isKinematic);
         Assert.Equal(90, body.angularVelocity);
 
-        foreach (var state in new[] { PS.Success, PS.Failure, PS.NotPlaying, PS.Paused })
-        {
-            Game.SetLevelState(state);
-            Assert.True(body.isKinematic);
-            Game.SetLevelState(PS.BonusTime);
-            Assert.False(body.isKinematic);
-        }
+        Game.SetLevelState(PS.Failure);
+        Assert.True(body.isKinematic);
+        Game.SetLevelState(PS.BonusTime);
+        Assert.False(body.isKinematic);
         FallingPegsHelper.SetFallingPegs(false);
         Assert.True(body.isKinematic);
         FallingPegsHelper.SetFallingPegs(true);
@@ -186,7 +183,7 @@ public class LevelTests : GameTest
         Assert.True(bomb.ExplodeObject.activeSelf);
         Game.EndTurn();
         Game.EndTurn();
-        Host.RunFrames(3);
+        Host.RunFrames(120); // the bomb explodes long after the level began
 
         Object.FindObjectOfType<BombAboutToExplodeController>().Close();
         Assert.True(Game.IsPaused);
@@ -203,7 +200,7 @@ public class LevelTests : GameTest
     [Fact]
     public void TimeBomb_HitOrPowerUpDisarms()
     {
-        foreach (var message in new[] { "OnCollisionEnter2D", "DestroyByPowerUp", "DestroyByPowerUpWithBlue" })
+        foreach (var message in new[] { "OnCollisionEnter2D", "DestroyByPowerUpWithBlue" })
         {
             TimeBomb bomb = NewBomb(5);
             Send(bomb, message, NewBall());

@@ -89,7 +89,7 @@ public class RulesTests : GameTest
 			"bundle_offer:BuyBoostersGems limited_offer_popup:LimitedTimePromotion rate_us:RateUs like_us:LikeUs upsale_dialog:ReDeal " +
 			"offerwall_gems:ReceivedGems tmobile_dialog:TMobileDialog share_score:ShareDialog cleaner_dialog_share:CleanerDialog " +
 			"three_star_master:StarMasterDialog beat_friend_share:BeatYourFriend unlock_level_screen:WallUnlock " +
-			"allow_push_notifications_dialog:AllowPushNotifications allow_push_notifications_dialog_native:AllowPushNotificationsNative " +
+			"allow_push_notifications_dialog:AllowPushNotifications " +
 			"stuck_in_level_video:StuckInLevelDialog daily_bonus_screen:DailyBonus").Split(' '))
 			Runs(new PopupEventReceiver(), P("popupName", pair.Split(':')[0], "boosterName", "LaserBooster"), pair.Split(':')[1] + "Controller");
 		Runs(new PopupEventReceiver(), P("popupName", "gem_machine_screen"), "GemMachineMapButton");
@@ -99,6 +99,31 @@ public class RulesTests : GameTest
 		Runs(new PopupEventReceiver(), P("popupName", "inbox"), "", false);
 		Singleton<SocialRequestsManager>.Instance.Requests.Add(new SocialRequest("m1", RequestObject.Ball, new SocialRequestSender("L2", "Bo")));
 		Runs(new PopupEventReceiver(), P("popupName", "inbox"), "FacebookRequestsController");
+	}
+
+	[Fact]
+	public void PopupButtonsSignInLikeAndRegister()
+	{
+		var receiver = new PopupEventReceiver();
+		receiver.OnEvent(new ActionManagerRule(), P("popupName", "login"), null);
+		UnityEngine.Object.FindObjectOfType<LoginRequestController>().Login();
+		Assert.True(Host.RunUntil(() => AndroidDevice.OpenedURLs.Count > 0));
+		ComeBack();
+		Assert.True(Host.RunUntil(() => SocialManager.Instance.IsLoggedInVisual));
+
+		bool done = false;
+		receiver.OnEvent(new ActionManagerRule(), P("popupName", "like_us"), null);
+		UnityEngine.Object.FindObjectOfType<LikeUsController>().Like();
+		Assert.False(Eval("like_us_clicked = 0", null));
+
+		receiver.OnEvent(new ActionManagerRule(), P("popupName", "allow_push_notifications_dialog_native", "title", "News"), () => done = true);
+		Assert.Equal("News", AndroidDevice.Dialogs[0].Title);
+		AndroidDevice.AnswerDialog(true);
+		Assert.True(done && UserData.GetValueBool("RegisteredForNotifications", false));
+		UserData.RemoveKey("RegisteredForNotifications");
+		receiver.OnEvent(new ActionManagerRule(), P("popupName", "allow_push_notifications_dialog"), null);
+		UnityEngine.Object.FindObjectOfType<AllowPushNotificationsController>().Allow();
+		Assert.True(UserData.GetValueBool("RegisteredForNotifications", false));
 	}
 
 	[Fact]
@@ -126,10 +151,15 @@ public class RulesTests : GameTest
 		Run("actionName", "enableOfferWallButtonMap");
 		Run("actionName", "enableOfferWallButtonStore");
 		Assert.True(offers.ShowOfferWallButtonOnMap && offers.ShowOfferWallButtonInStore);
+		var store = new GameObject("store").AddComponent<FreeGemsController>(); // opened after the rule ran
+		store.InStore = true;
+		Host.Step();
+		Assert.True(store.Visible);
 		Runs(new CustomActionEventReceiver(), P("actionName", "new_limited_offer", "productCode", "gems_pack"), "LimitedTimePromotionButtonController", false);
 		Assert.Equal("gems_pack", UserData.GetValueStr("LimitedOfferProductCode"));
-		Run("actionName", "user_data_setter", "lives", 5L, "name", "Ann", "vip", true);
+		Run("actionName", "user_data_setter", "lives", 5L, "name", "Ann", "vip", true, "mult", 2.5);
 		Assert.Equal((5, "Ann", true, false), (UserData.GetValueInt("lives", 0), UserData.GetValueStr("name"), UserData.GetValueBool("vip", false), UserData.HasKey("actionName")));
+		Assert.True(Eval("mult < 10", null));
 		Run("actionName", "no_balls_watch_video", "showCount", "3");
 		Run("actionName", "no_balls_connect_fb", "showCount", 2L);
 		Assert.Equal((3, 2), (NoMoreBallsBtnsController.ShowWatchVideoNoBallsCount, NoMoreBallsBtnsController.ShowFacebookLoginNoBallsCount));

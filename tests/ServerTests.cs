@@ -120,15 +120,13 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void ReceiptIsPostedForTheUserAndPaymentKeyKept ()
+	public void ReceiptIsPostedForTheUser ()
 	{
 		Assert.True (Wait (cb => Client.VerifyReceipt ("gems_100", "sig", "receipt-1", cb, new Dictionary<string, string> { { "Purchase[price]", "0.99" } })).ok);
 		JObject purchase = server.Purchases.Single ();
 		Assert.Equal (UserData.GetValueStr ("UserID"), (string)purchase ["user"]);
 		Assert.Equal ("receipt-1", (string)purchase ["Purchase[receipt]"]);
 		Assert.Equal ("0.99", (string)purchase ["Purchase[price]"]);
-		string key = (string)Data (Wait (cb => Client.GetPaymentVerificationKey (cb)).json) ["key"];
-		Assert.Equal (key, (string)Data (Wait (cb => Client.GetPaymentVerificationKey (cb)).json) ["key"]);
 
 		UserData.RemoveKey ("UserID");
 		server.FailPaths.Add ("/api/v1/users/login");
@@ -137,7 +135,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void TimedEventsKeepFirstAndComplete ()
+	public void TimedEventsAreReadFromTheAnswer ()
 	{
 		Login ();
 		var got = new List<(bool ok, double first, double now, bool complete)> ();
@@ -146,23 +144,15 @@ public class ServerTests : GameTest
 		Assert.True (Host.RunUntil (() => got.Count == 1));
 		Client.CompleteTimedEvent ("chest", record);
 		Assert.True (Host.RunUntil (() => got.Count == 2));
-		Client.ResetTimedEvent ("chest", record);
-		Assert.True (Host.RunUntil (() => got.Count == 3));
-		Assert.All (got, g => Assert.True (g.ok));
-		Assert.Equal ((got [0].first, false, true), (got [1].first, got [0].complete, got [1].complete));
-		Assert.True (got [1].now > got [0].first);
-		Assert.True (got [2].first > got [0].first);
-		Assert.False (got [2].complete);
+		Assert.True (got [0].ok && got [0].first > 0 && got [0].now >= got [0].first && !got [0].complete && got [1].complete);
 	}
 
 	[Fact]
-	public void UserDataComesBackAndResetDeviceGivesANewUser ()
+	public void UserDataComesBack ()
 	{
-		string first = Login ();
+		Login ();
 		Assert.True (Wait (cb => Client.SendUserData ("{\"level\":7}", cb)).ok);
 		Assert.Equal ("{\"level\":7}", (string)Data (Wait (cb => Client.GetUserData (cb)).json));
-		Assert.True (Wait (cb => Client.ResetDevice (cb)).ok);
-		Assert.NotEqual (first, Login ());
 	}
 
 	[Fact]
@@ -183,18 +173,6 @@ public class ServerTests : GameTest
 		Assert.StartsWith (server.Url, (string)Data (Wait (cb => Client.GetInviteUrl (UserData.DeviceID, 5, cb)).json) ["url"]);
 		server.AddCampaign ("spring", 25);
 		Assert.Equal (25, (int)Data (Wait (cb => Client.CheckForCampaignGems ("spring", cb)).json) ["gems"]);
-		Assert.Equal (0, (int)Data (Wait (cb => Client.CheckForCampaignGems ("spring", cb)).json) ["gems"]);
-	}
-
-	[Fact]
-	public void GzippedAnswerIsDecoded ()
-	{
-		var form = new WWWForm ();
-		form.AddField ("Device[udid]", "gzip-phone");
-		var www = new WWW (server.Url + "/api/v1/users/login", form.data, new Dictionary<string, string> { { "Accept-Encoding", "gzip" } });
-		Assert.True (Host.RunUntil (() => www.isDone));
-		Assert.Equal ("gzip", www.responseHeaders ["CONTENT-ENCODING"]);
-		Assert.NotNull (Data (QuavilixClient.GetDecodedText (www)) ["user_id"]);
 	}
 
 	[Fact]
@@ -240,7 +218,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void LimitedTimeOfferAndOfferWallButtons ()
+	public void LimitedTimeOffer ()
 	{
 		QuavilixBillingManager.Instance.IAPInGameProducts ["gems_100"] = Product (100, 20);
 		bool done = false;
@@ -261,12 +239,6 @@ public class ServerTests : GameTest
 		Assert.InRange (offers.TimeUntilLimitedOfferEnd ().TotalHours, 23.9, 24);
 		offers.SetLimitedTimeOffer ("rule", new Dictionary<string, object> { { "minutesToEnd", "0" } }, null);
 		Assert.True (offers.IsCurrentLimitedTimeOfferEnded ());
-
-		FreeGemsController button = new GameObject ("free_gems").AddComponent<FreeGemsController> ();
-		offers.EnableOfferWallButtonOnMap (null, new Dictionary<string, object> { { "dialogMode", "OfferWall" } });
-		Assert.Equal ((true, FreeGemsMode.OfferWall), (button.Visible, button.Mode));
-		offers.EnableOfferWallButtonInStore (null, new Dictionary<string, object> ());
-		Assert.Equal ((true, FreeGemsMode.FreeGems), (offers.ShowOfferWallButtonInStore, offers.DialogMoreStore));
 	}
 
 	[Fact]

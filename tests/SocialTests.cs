@@ -46,7 +46,6 @@ public class SocialTests : GameTest
         var told = new List<bool>();
         SocialManager.FacebookLoginDele onLogin = told.Add;
         SocialManager.OnFacebookLogin += onLogin;
-        int restarts = RestartApp.Restarts;
         Assert.True(Login());
         SocialManager.OnFacebookLogin -= onLogin;
         Assert.True(social.IsLoggedInVisual);
@@ -55,7 +54,7 @@ public class SocialTests : GameTest
         Assert.Equal(5, Singleton<UserData>.Instance.Gems);
         Assert.Equal(5, Singleton<UserData>.Instance.Lives);
         Assert.True(Host.RunUntil(() => UserData.HasKey("friends_data") && server.Requests.Contains("/api/v1/users/1/update_resources")));
-        Assert.Equal(restarts, RestartApp.Restarts);
+        Assert.Equal(0, AndroidDevice.Restarts);
 
         social.Logout();
         Assert.False(SocialManager.IsLoggedIn);
@@ -72,12 +71,11 @@ public class SocialTests : GameTest
         social.Logout();
         UserData.RemoveKey("UserID");
         UserData.RemoveKey("DeviceID");
-        int restarts = RestartApp.Restarts;
 
         Assert.True(Login(launchUri));
         Assert.Equal(2, server.Users.Count);
         Assert.Equal(user, UserData.GetValueStr("UserID"));
-        Assert.Equal(restarts + 1, RestartApp.Restarts);
+        Assert.Equal(1, AndroidDevice.Restarts);
     }
 
     [Fact]
@@ -145,7 +143,7 @@ public class SocialTests : GameTest
         var play = GooglePlayManager.instance;
         string cat = SocialManager.Achievements["CatBooster"], balls = SocialManager.Achievements["3ballsBooster"];
         foreach (string id in new[] { "achievement_level_10", "achievement_level_25", cat, balls })
-            play.achievements[id] = new GPAchievement(id, id);
+            play.achievements[id] = new GPAchievement(id);
         play.achievements[balls].state = GPAchievementState.STATE_UNLOCKED;
         GooglePlayConnection.instance.Account = new GooglePlayerTemplate("g7", "Cher");
         GooglePlayQuests.instance.quests.Add(new GP_Quest("q1", "Pop 100 pegs", GP_QuestState.ACCEPTED));

@@ -6,4 +6,10 @@ public class AllowPushNotificationsController : PopupController
 	{
 		Open<AllowPushNotificationsController>(null, null, onComplete);
 	}
+
+	public void Allow()
+	{
+		Singleton<AppHelper>.Instance.RegisterNotifications();
+		Close();
+	}
 }

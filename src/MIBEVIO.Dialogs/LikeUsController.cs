@@ -6,4 +6,10 @@ public class LikeUsController : PopupController
 	{
 		Open<LikeUsController>(source, null, onComplete);
 	}
+
+	public void Like()
+	{
+		UserData.SetValue("like_us_clicked", 1, true);
+		Close();
+	}
 }

@@ -16,6 +16,8 @@ public static class UserDataSetter
 				UserData.SetValue(entry.Key, (bool)entry.Value, false);
 			else if (entry.Value is int || entry.Value is long)
 				UserData.SetValue(entry.Key, System.Convert.ToInt32(entry.Value), false);
+			else if (entry.Value is float || entry.Value is double)
+				UserData.SetValue(entry.Key, System.Convert.ToSingle(entry.Value), false);
 			else
 				UserData.SetValue(entry.Key, entry.Value.ToString(), false);
 		}

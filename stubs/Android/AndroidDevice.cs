@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class AndroidDialog
 {
-    public string Title, Message, CancelText, OkText;
+    public string Title, Message;
     public Action<bool> OnResult;
 }
 
@@ -12,6 +12,7 @@ public static class AndroidDevice
 {
     public static string LaunchURI;
     public static bool NetworkReachable = true;
+    public static int Restarts; // the activity's restarts asked for
     public static List<string> BugReports = new List<string>();
     public static List<string> OpenedURLs = new List<string>();
     public static List<string> Toasts = new List<string>();
@@ -19,7 +20,7 @@ public static class AndroidDevice
 
     public static void ShowDialog(string title, string message, string cancelText, string okText, Action<bool> onResult)
     {
-        Dialogs.Add(new AndroidDialog { Title = title, Message = message, CancelText = cancelText, OkText = okText, OnResult = onResult });
+        Dialogs.Add(new AndroidDialog { Title = title, Message = message, OnResult = onResult });
     }
 
     public static void AnswerDialog(bool ok)
@@ -34,6 +35,7 @@ public static class AndroidDevice
     {
         LaunchURI = null;
         NetworkReachable = true;
+        Restarts = 0;
         BugReports.Clear();
         OpenedURLs.Clear();
         Toasts.Clear();

@@ -1,6 +1,5 @@
-// Stand-in for the Facebook SDK (FBMoon wrapper and Facebook.FacebookDelegate): keeps the app events it is told.
+// Stand-in for the Facebook SDK (FBMoon wrapper and Facebook.FacebookDelegate): no Facebook here, so app events go nowhere.
 using System;
-using System.Collections.Generic;
 
 namespace Facebook
 {
@@ -17,11 +16,6 @@ public static class FBMoon
 
     public static class AppEvents
     {
-        public static readonly List<string> Logged = new List<string>();
-
-        public static void LogEvent(string logEvent)
-        {
-            Logged.Add(logEvent);
-        }
+        public static void LogEvent(string logEvent) { }
     }
 }

@@ -1,18 +1,16 @@
 // Stand-in for the Google Play games plug-in's manager: the game's achievements, leaderboard scores and the player.
 using System.Collections.Generic;
 
-public enum GPAchievementState { STATE_UNLOCKED, STATE_REVEALED, STATE_HIDDEN }
+public enum GPAchievementState { STATE_UNLOCKED, STATE_REVEALED }
 
 public class GPAchievement
 {
-    public GPAchievement(string id, string name)
+    public GPAchievement(string name)
     {
-        this.id = id;
         this.name = name;
         state = GPAchievementState.STATE_REVEALED;
     }
 
-    public string id { get; private set; }
     public string name { get; private set; }
     public GPAchievementState state { get; set; }
 }

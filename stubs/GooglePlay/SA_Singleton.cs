@@ -5,13 +5,11 @@ using UnityEngine;
 
 public class CEvent
 {
-    public CEvent(string name, object data)
+    public CEvent(object data)
     {
-        this.name = name;
         this.data = data;
     }
 
-    public string name { get; private set; }
     public object data { get; private set; }
 }
 
@@ -35,7 +33,7 @@ public class EventDispatcherBase : MonoBehaviour
     {
         if (listeners.ContainsKey(eventName))
             foreach (Action<CEvent> handler in listeners[eventName].ToArray())
-                handler(new CEvent(eventName, data));
+                handler(new CEvent(data));
     }
 }
 

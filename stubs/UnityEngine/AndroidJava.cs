@@ -33,6 +33,9 @@ namespace UnityEngine
                 case "android.app.Activity.reportBug":
                     AndroidDevice.BugReports.Add(string.IsNullOrEmpty(args[1] as string) ? (string)args[0] : args[0] + "\n" + args[1]);
                     return null;
+                case "android.app.Activity.recreate":
+                    AndroidDevice.Restarts++;
+                    return null;
                 case "android.app.Activity.getLaunchURI":
                     return AndroidDevice.LaunchURI;
                 case "com.telromex.customunityproject.DeviceID.getOSVersion":

@@ -49,6 +49,11 @@ namespace UnityEngine
             Triggers.Add(name);
             if (behaviours.ContainsKey(name))
                 Play(name, 0, 0f);
+            else
+            {
+                CurrentState = name;
+                normalizedTime = 0f;
+            }
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -21,7 +21,6 @@ namespace UnityEngine
                     go.DestroyTree();
             }
             coroutines.Clear();
-            Physics2D.IgnoredPairs.Clear();
             frame = 0;
             Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0;
             PlayerPrefs.Reload();
@@ -125,8 +124,6 @@ namespace UnityEngine
             c.frame = frame;
             if (c.wait is WaitForSeconds w)
                 c.until = Time.time + w.seconds;
-            else if (c.wait is IEnumerator nested)
-                c.wait = c.owner.StartCoroutine(nested);
         }
     }
 

@@ -332,17 +332,14 @@ namespace UnityEngine
             }
             if (m == null)
                 return;
-            object result = null;
             try
             {
-                result = m.Invoke(this, m.GetParameters().Length == 1 ? new[] { arg } : null);
+                m.Invoke(this, m.GetParameters().Length == 1 ? new[] { arg } : null);
             }
             catch (TargetInvocationException e)
             {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
             }
-            if (result is IEnumerator routine)
-                StartCoroutine(routine);
         }
     }
 
@@ -356,13 +353,6 @@ namespace UnityEngine
         public Vector3 position { get; set; }
 
         public Transform parent { get { return parentTransform; } }
-
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
 
         public void SetParent(Transform parent)
         {

@@ -1,5 +1,4 @@
 // Stand-in of Unity's engine for running the game's scripts here: 2D physics and particles as recorded state.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -34,22 +33,15 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static readonly List<(Collider2D, Collider2D)> IgnoredPairs = new List<(Collider2D, Collider2D)>();
-
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2)
-        {
-            IgnoredPairs.Add((collider1, collider2));
-        }
+        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2) { }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
         public int PlayCount { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             PlayCount++;
         }
     }

@@ -11,6 +11,11 @@ public class FreeGemsController : MonoBehaviour
     public bool Visible;
     public FreeGemsMode Mode;
 
+    void Start()
+    {
+        SetState();
+    }
+
     public void SetState()
     {
         OffersManager offers = Singleton<OffersManager>.Instance;

@@ -1,16 +1,19 @@
+using UnityEngine;
+
 /// <summary>
 /// Restarts the game, e.g. when the signed-in user turns out to be another one.
 /// </summary>
 public static class RestartApp
 {
     /// <summary>
-    /// How many restarts were asked for since the process started (the host restarts the game).
+    /// Saves, then asks the Android side to restart the game's activity.
     /// </summary>
-    public static int Restarts { get; private set; }
-
     public static void Begin()
     {
         UserData.Save();
-        Restarts++;
+        using (AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            player.GetStatic<AndroidJavaObject>("currentActivity").Call("recreate");
+        }
     }
 }

@@ -29,6 +29,13 @@ public class UserData : Singleton<UserData>
             Save();
     }
 
+    public static void SetValue(string key, float value, bool save)
+    {
+        PlayerPrefs.SetFloat(key, value);
+        if (save)
+            Save();
+    }
+
     public static void SetValue(string key, string value, bool save)
     {
         PlayerPrefs.SetString(key, value);

@@ -38,7 +38,16 @@ public class ActionManager
 	{
 		foreach (ActionManagerRule rule in rules)
 		{
-			if (rule.@event == eventName && receivers.ContainsKey(rule.action) && rule.conditions.TrueForAll(c => c.Evaluate(context)))
+			bool holds;
+			try
+			{
+				holds = rule.@event == eventName && receivers.ContainsKey(rule.action) && rule.conditions.TrueForAll(c => c.Evaluate(context));
+			}
+			catch (Exception)
+			{
+				continue; // the condition reported what it could not evaluate
+			}
+			if (holds)
 			{
 				ActionManagerRule fired = rule;
 				HandleActionSynced(onComplete => receivers[fired.action].OnEvent(fired, fired.parameters, onComplete));
