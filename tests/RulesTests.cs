@@ -97,8 +97,6 @@ public class RulesTests : GameTest
 		Assert.True(log.Contains("action_fire") && log.Contains("key_popupName"));
 
 		Runs(new PopupEventReceiver(), P("popupName", "inbox"), "", false);
-		Singleton<SocialRequestsManager>.Instance.Requests.Add(new SocialRequest("m1", RequestObject.Ball, new SocialRequestSender("L2", "Bo")));
-		Runs(new PopupEventReceiver(), P("popupName", "inbox"), "FacebookRequestsController");
 	}
 
 	[Fact]

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Web;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,15 +29,6 @@ public class ServerTests : GameTest
 	static JToken Data (string json)
 	{
 		return JObject.Parse (json) ["data"];
-	}
-
-	// Signs in at the Lanmeza stand-in as the app's browser would, reading the redirect.
-	(string token, string id) SignIn ()
-	{
-		using (var http = new HttpClient (new HttpClientHandler { AllowAutoRedirect = false })) {
-			var q = HttpUtility.ParseQueryString (http.GetAsync (server.Url + "/lanmeza/login?redirect_uri=quavilix://login").Result.Headers.Location.Query);
-			return (q ["token"], q ["user_id"]);
-		}
 	}
 
 	static bool? ScoresUpdate (Action call)
@@ -156,20 +145,9 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void MessagesInvitesAndCampaignGems ()
+	public void InviteUrlAndCampaignGems ()
 	{
-		string me = Login ();
-		var (token, lanmeza) = SignIn ();
-		Assert.Equal (me, (string)Data (Wait (cb => Client.UpdateFBToken (token, cb)).json) ["user_id"]);
-		Assert.True (Wait (cb => Client.AppRequest ("A ball for you", "Ball", "txt", "img", "send", me, lanmeza, "Ann", token,
-			new[] { lanmeza }, null, RequestObject.Ball, default(SocialActionType), cb)).ok);
-		JToken inbox = Data (Wait (cb => Client.GetAppRequests (cb)).json);
-		Assert.Equal ("A ball for you", (string)inbox.Single () ["message"]);
-		Wait (cb => Client.DeleteAppRequest ((string)inbox [0] ["id"], cb));
-		Assert.Empty (Data (Wait (cb => Client.GetAppRequests (cb)).json));
-
-		Assert.True (Wait (cb => Client.RegisterRewardedInvite (lanmeza, "L99", cb)).ok);
-		Assert.Equal ("L99", (string)server.Invites.Single () ["Invite[receiver]"]);
+		Login ();
 		Assert.StartsWith (server.Url, (string)Data (Wait (cb => Client.GetInviteUrl (UserData.DeviceID, 5, cb)).json) ["url"]);
 		server.AddCampaign ("spring", 25);
 		Assert.Equal (25, (int)Data (Wait (cb => Client.CheckForCampaignGems ("spring", cb)).json) ["gems"]);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -203,37 +204,45 @@ public class SocialTests : GameTest
     public void SocialBallButtonAsksFriendsOrExplainsWhyNot()
     {
         var game = Singleton<GameManager>.Instance;
-        MakeSocialBallButton().gameObject.SendMessage("OnMouseUpAsButton");
+        var button = MakeSocialBallButton();
+        SocialBallButton.ShowSocialBall();
+        button.gameObject.SendMessage("OnMouseUpAsButton"); // signed out: the login dialog
+        Assert.True(game.IsPaused);
+        Popup<FacebookLoginController>().Login();
+        Assert.True(Host.RunUntil(() => AndroidDevice.OpenedURLs.Count > 0));
+        ComeBack();
+        Assert.True(Host.RunUntil(() => !game.IsPaused));
+
+        button.gameObject.SendMessage("OnMouseUpAsButton"); // signed in: asks friends
         Assert.True(game.IsPaused);
         Assert.Equal(InboxPopup.MessageWindowType.RequestBalls, Popup<FacebookRequestsController>().Parameters["type"]);
         Popup<FacebookRequestsController>().Close();
         Assert.False(game.IsPaused);
 
-        var button = MakeSocialBallButton();
-        SocialBallButton.ShowSocialBall();
-        button.gameObject.SendMessage("OnMouseUpAsButton");
-        Assert.True(game.IsPaused);
         AndroidDevice.NetworkReachable = false;
-        Popup<FacebookLoginController>().Close();
-        Assert.False(game.IsPaused);
-
-        button.RegisterButton();
+        SocialBallButton.ShowSocialBall();
         button.gameObject.SendMessage("OnMouseUpAsButton");
         Assert.True(game.IsPaused);
         AndroidDevice.AnswerDialog(true);
         Assert.False(game.IsPaused);
     }
 
+    // a message from friend L9 waiting on the server for this user
+    void FriendSends(string id, RequestObject sent, SocialActionType type)
+    {
+        server.Messages.Add(new JObject { ["id"] = id, ["receiver"] = social.Provider.UserID, ["obj"] = sent.ToString(), ["type"] = type.ToString(), ["p_sender_id"] = "L9", ["senderName"] = "Friend" });
+    }
+
     [Fact]
-    public void SocialBallButtonGivesAFriendsBall()
+    public void SocialBallButtonGivesOnlyABallAFriendSent()
     {
         Assert.True(Login());
-        bool sent = false;
-        Singleton<QuavilixClient>.Instance.AppRequest("", "", "", "", "", "9", "L9", "Friend", "", new[] { social.Provider.UserID }, null, RequestObject.Ball, SocialActionType.Ask, (ok, json) => sent = ok);
-        Assert.True(Host.RunUntil(() => sent));
+        FriendSends("ask", RequestObject.Ball, SocialActionType.Ask);
+        FriendSends("ball", RequestObject.Ball, SocialActionType.Send);
+        bool loaded = false;
+        Singleton<SocialRequestsManager>.Instance.Load(() => loaded = true);
+        Assert.True(Host.RunUntil(() => loaded));
         var requests = Singleton<SocialRequestsManager>.Instance.Requests;
-        Assert.True(Host.RunUntil(() => requests.Count == 1));
-        Assert.Equal("Friend", requests[0].Sender.Name);
 
         var game = Singleton<GameManager>.Instance;
         int balls = game.NumberOfBalls;
@@ -245,13 +254,64 @@ public class SocialTests : GameTest
         button.gameObject.SendMessage("OnMouseUpAsButton");
         Assert.Equal("yes", game.GameEndValues["extra_ball_friend"]);
         Assert.False(button.gameObject.activeSelf);
-        Assert.Empty(requests);
-        Assert.True(Host.RunUntil(() => game.NumberOfBalls == balls + 1 && server.Requests.Contains("/api/v1/users/del_message")));
+        Assert.Equal("ask", Assert.Single(requests).Id);
+        Assert.True(Host.RunUntil(() => game.NumberOfBalls == balls + 1 && Messages() == "Ball Ask " + social.Provider.UserID));
         Assert.Equal("FREE BALL", button.PowerUpImage.label.text);
         Assert.Null(UnityEngine.Object.FindObjectOfType<FakeBallAnimation>());
-        string left = null;
-        Singleton<QuavilixClient>.Instance.GetAppRequests((ok, json) => left = json);
-        Assert.True(Host.RunUntil(() => left != null));
-        Assert.Contains("\"data\":[]", left);
+    }
+
+    [Fact]
+    public void FriendsRequestsPopupSendsAsksAndInvitesTheChosenFriends()
+    {
+        string me = server.AddUser(UserData.DeviceID), friend = server.AddUser("phone-b");
+        server.Users[1].Lanmeza = "LB";
+        server.MakeFriends(me, friend);
+        Assert.True(Login());
+        Assert.True(Host.RunUntil(() => FriendsDataHelper.Instance.Friends.Any(f => f.lanmeza_id == "LB")));
+        int closed = 0;
+        foreach (var type in new[] { InboxPopup.MessageWindowType.SendLives, InboxPopup.MessageWindowType.RequestLives,
+            InboxPopup.MessageWindowType.RequestBalls, InboxPopup.MessageWindowType.InviteFriends })
+        {
+            FacebookRequestsController.ShowPop(type, "test", () => closed++);
+            Popup<FacebookRequestsController>().Send(Popup<FacebookRequestsController>().Friends[0]);
+        }
+        Assert.True(Host.RunUntil(() => Messages() == "Ball Ask LB,Life Ask LB,Life Send LB" && server.Invites.Count == 1));
+        Assert.Equal(4, closed);
+        Assert.Equal("LB", (string)server.Invites[0]["Invite[receiver]"]);
+    }
+
+    [Fact]
+    public void TheInboxRuleShowsTheRequestsAtTheStartAndAnswersThem()
+    {
+        Assert.True(Login());
+        FriendSends("life", RequestObject.Life, SocialActionType.Send);
+        FriendSends("ask", RequestObject.Ball, SocialActionType.Ask);
+        FriendSends("ball", RequestObject.Ball, SocialActionType.Send);
+        server.GameData["rules"] = JArray.Parse("[{'event':'app_start','action':'popup','parameters':{'popupName':'inbox'}}]");
+        int lives = UserData.Instance.Lives;
+        Host.Reset(); // the app starts again
+        var app = new GameObject("App").AddComponent<AppHelper>();
+        Assert.True(Host.RunUntil(() => app.Started));
+        var inbox = Popup<FacebookRequestsController>();
+        Assert.Equal((InboxPopup.MessageWindowType.Inbox, 3), (inbox.Parameters["type"], UserData.GetValueInt("inbox_items", 0)));
+        foreach (var request in inbox.Inbox)
+            inbox.Accept(request);
+        inbox.Close();
+        Assert.Equal((lives + 1, 1), (UserData.Instance.Lives, UserData.GetValueInt("inbox_items", 0)));
+        Assert.True(Host.RunUntil(() => Messages().Contains("Ball Send L9") && server.Messages.Count == 2));
+        Assert.True(Host.RunUntil(() => !PlayerPrefs.GetString("M:Log:Reports").Contains("action_fire"))); // the start's reports sent
+    }
+
+    [Fact]
+    public void AStoredSignInIsCheckedAgainAtTheStart()
+    {
+        Assert.True(Login());
+        Host.Reset(); // the app starts again
+        SocialManager.Instance.Init();
+        Assert.True(Host.RunUntil(() => server.Requests.Count(p => p.EndsWith("/update_fb_data")) == 2 && SocialManager.Instance.IsLoggedInVisual));
+        UserData.SetValue("lanmeza_token", "refused", true);
+        Host.Reset();
+        SocialManager.Instance.Init();
+        Assert.True(Host.RunUntil(() => !SocialManager.Instance.IsLoggedInVisual));
     }
 }

@@ -52,6 +52,13 @@ public class GameTest : IDisposable
 		return button;
 	}
 
+	// the friends' messages waiting on the server: object, type and receiver of each, in order
+	protected string Messages()
+	{
+		lock (server)
+			return string.Join(",", server.Messages.Select(m => m["obj"] + " " + m["type"] + " " + m["receiver"]).Order());
+	}
+
 	public void Dispose()
 	{
 		server.Stop();

@@ -17,18 +17,18 @@ public class GameServer
 {
 	public class User
 	{
-		public string Id, Device, Lanmeza, SeenData, Data = "", PayKey;
+		public string Id, Lanmeza, SeenData, Data = "", PayKey;
 		public JToken Scores = new JObject ();
 		public List<string> Friends = new List<string> ();
 	}
 
 	readonly HttpListener listener = new HttpListener ();
 	public readonly List<User> Users = new List<User> ();
+	readonly Dictionary<string, User> devices = new Dictionary<string, User> (); // device -> the user it plays as
 	readonly Dictionary<string, string> tokens = new Dictionary<string, string> (); // Lanmeza token -> Lanmeza id
 	readonly Dictionary<string, JObject> timedEvents = new Dictionary<string, JObject> ();
 	readonly Dictionary<string, int> campaigns = new Dictionary<string, int> ();
 	readonly HashSet<string> campaignsTaken = new HashSet<string> ();
-	readonly List<JObject> messages = new List<JObject> ();
 	int next;
 
 	public string Url { get; private set; }
@@ -37,6 +37,7 @@ public class GameServer
 	public HashSet<string> FailPaths = new HashSet<string> (); // paths answered with 500
 	public List<string> Requests = new List<string> (); // paths asked, in order
 	public List<JObject> Awards = new List<JObject> (), Purchases = new List<JObject> (), Invites = new List<JObject> ();
+	public List<JObject> Messages = new List<JObject> (); // the friends' messages waiting
 	public List<string> ClientErrors = new List<string> (), Tracked = new List<string> (); // Tracked: each analytics request's data
 
 	public GameServer (int port = 0)
@@ -81,8 +82,9 @@ public class GameServer
 
 	public string AddUser (string device, string scoresJson = "{}")
 	{
-		var u = new User { Id = (++next).ToString (), Device = device, Scores = JToken.Parse (scoresJson) };
+		var u = new User { Id = (++next).ToString (), Scores = JToken.Parse (scoresJson) };
 		Users.Add (u);
+		devices [device] = u;
 		return u.Id;
 	}
 
@@ -152,9 +154,9 @@ public class GameServer
 		string udid = f ["Device[udid]"], last = p [p.Length - 1];
 		User me = Users.Find (u => p.Length > 4 && p [2] == "users" && u.Id == p [3] || u.Id == f ["User[id]"]);
 		if (path == "/api/v1/users/login") {
-			if (Users.All (x => x.Device != udid))
+			if (!devices.ContainsKey (udid))
 				AddUser (udid);
-			User u = Users.Find (x => x.Device == udid);
+			User u = devices [udid];
 			string seen = u.SeenData;
 			u.SeenData = GameData.ToString (Formatting.None);
 			return Ok (new JObject { ["user_id"] = u.Id, ["profile"] = GameData ["profile"], ["update_game_data"] = seen != u.SeenData });
@@ -187,7 +189,7 @@ public class GameServer
 			return Ok (new JObject { ["gems"] = campaigns.ContainsKey (p [4]) && campaignsTaken.Add (p [4] + "/" + p [5]) ? campaigns [p [4]] : 0 });
 		switch (last) {
 		case "reset":
-			Users.RemoveAll (u => u.Device == p [3]);
+			devices.Remove (p [3]);
 			return Ok (null);
 		case "client_error":
 			ClientErrors.Add (f ["Error"]);
@@ -197,7 +199,7 @@ public class GameServer
 			return Ok (null);
 		case "friends":
 			return Ok (new JObject { ["friends"] = new JArray (Users.Where (u => me.Friends.Contains (u.Id)).Select (u => new JObject {
-					["id"] = u.Id, ["name"] = "Player " + u.Id, ["scores"] = u.Scores })), ["non_players"] = new JArray () });
+					["id"] = u.Id, ["lanmeza_id"] = u.Lanmeza, ["name"] = "Player " + u.Id, ["scores"] = u.Scores })), ["non_players"] = new JArray () });
 		case "purchase":
 			if (p [2] == "canvas") {
 				User payer = Users.Find (u => u.Id == f ["User[user_id]"]);
@@ -213,9 +215,13 @@ public class GameServer
 				res.StatusCode = 401;
 				return new JObject { ["code"] = 401 };
 			}
-			User owner = Users.Find (u => u.Lanmeza == lanmeza) ?? me; // a Lanmeza id already known keeps its user: the device joins it
+			// a Lanmeza id already known keeps its user (the device joins it); an unknown one joins the device's user unless that has another
+			User owner = Users.Find (u => u.Lanmeza == lanmeza);
+			if (owner == null && me.Lanmeza != null)
+				AddUser (udid);
+			owner = owner ?? devices [udid];
 			owner.Lanmeza = lanmeza;
-			owner.Device = udid;
+			devices [udid] = owner;
 			return Ok (new JObject { ["user_id"] = owner.Id, ["lanmeza_id"] = lanmeza });
 		case "timed_event":
 			string key = (udid ?? me.Id) + "/" + f ["Event"];
@@ -238,13 +244,13 @@ public class GameServer
 				JObject m = Form (f);
 				m ["id"] = "m" + ++next;
 				m ["receiver"] = receiver;
-				messages.Add (m);
+				Messages.Add (m);
 			}
 			return Ok (null);
 		case "get_messages":
-			return Ok (new JArray (messages.Where (m => (string)m ["receiver"] == me.Lanmeza)));
+			return Ok (new JArray (Messages.Where (m => (string)m ["receiver"] == me.Lanmeza)));
 		case "del_message":
-			messages.RemoveAll (m => (string)m ["id"] == f ["msg_id"] && (string)m ["receiver"] == me.Lanmeza);
+			Messages.RemoveAll (m => (string)m ["id"] == f ["msg_id"] && (string)m ["receiver"] == me.Lanmeza);
 			return Ok (null);
 		case "short":
 			return Ok (new JObject { ["url"] = Url + "/i/" + (++next).ToString ("x") });

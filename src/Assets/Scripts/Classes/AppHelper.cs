@@ -6,7 +6,7 @@ public class AppHelper : Singleton<AppHelper>
 {
     public bool Started { get; private set; }
 
-    /// The game's start, as the first scene's start object runs it: saved game data, log, social, then the server.
+    /// The game's start, as the first scene's start object runs it: saved game data, log, social, then the server and the friends' requests.
     void Start()
     {
         GameDataHelper savedGameData = GameDataHelper.Load();
@@ -23,9 +23,12 @@ public class AppHelper : Singleton<AppHelper>
             Singleton<QuavilixClient>.Instance.GetFriendsData();
             Singleton<QuavilixClient>.Instance.GetAwards();
             DontDestroyOnLoad(Singleton<SocialRequestsManager>.Instance);
-            ActionManager.Instance.FireEvent("app_start", new Dictionary<string, object>());
-            MALog.Flush();
-            Started = true;
+            Singleton<SocialRequestsManager>.Instance.Load(() =>
+            {
+                ActionManager.Instance.FireEvent("app_start", new Dictionary<string, object>());
+                MALog.Flush();
+                Started = true;
+            });
         });
     }
 

@@ -47,6 +47,7 @@ public class FriendsScoresData
     public class Friend
     {
         public string id;
+        public string lanmeza_id; // the id the sign-in service and the server know the friend by
         public string name;
         public Dictionary<string, int> scores;
     }

@@ -25,6 +25,8 @@ public class LanmezaSocialProvider : ISocialProvider {
 	public void Init () {
 		behaviour = new GameObject ("LanmezaBehaviour").AddComponent<LanmezaBehaviour> ();
 		behaviour.Init (this);
+		if (IsLoggedIn)
+			Singleton<SocialManager>.Instance.OnLoggedInSuccess (true); // a stored token is validated again: not the user's own login
 	}
 
 	public void Login () {

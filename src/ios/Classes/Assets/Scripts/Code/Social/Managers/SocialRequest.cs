@@ -10,15 +10,17 @@ public enum SocialActionType { Send, Ask }
 /// </summary>
 public class SocialRequest
 {
-    public SocialRequest(string id, RequestObject sentObject, SocialRequestSender sender)
+    public SocialRequest(string id, RequestObject sentObject, SocialActionType type, SocialRequestSender sender)
     {
         Id = id;
         SentObject = sentObject;
+        Type = type;
         Sender = sender;
     }
 
     public string Id { get; private set; }
     public RequestObject SentObject { get; private set; }
+    public SocialActionType Type { get; private set; }
     public SocialRequestSender Sender { get; private set; }
 }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 /// <summary>
-/// The friends' requests waiting on the server for this user.
+/// The friends' requests waiting on the server for this user; UserData's "inbox_items" holds how many.
 /// </summary>
 public class SocialRequestsManager : Singleton<SocialRequestsManager>
 {
@@ -12,25 +12,36 @@ public class SocialRequestsManager : Singleton<SocialRequestsManager>
     void Awake()
     {
         Requests = new List<SocialRequest>();
-        Singleton<QuavilixClient>.Instance.GetAppRequests(OnRequestsReceived);
     }
 
-    private void OnRequestsReceived(bool isSuccess, string responseJSON)
+    /// Reads the requests waiting on the server, then calls onLoaded.
+    public void Load(Action onLoaded)
     {
-        if (!isSuccess)
-            return;
+        Singleton<QuavilixClient>.Instance.GetAppRequests((isSuccess, responseJSON) =>
+        {
+            if (isSuccess)
+                OnRequestsReceived(responseJSON);
+            onLoaded();
+        });
+    }
 
+    private void OnRequestsReceived(string responseJSON)
+    {
+        Requests.Clear();
         foreach (JToken message in JObject.Parse(responseJSON)["data"])
         {
             var sender = new SocialRequestSender((string)message["p_sender_id"], (string)message["senderName"]);
             var sentObject = (RequestObject)Enum.Parse(typeof(RequestObject), (string)message["obj"]);
-            Requests.Add(new SocialRequest((string)message["id"], sentObject, sender));
+            var type = (SocialActionType)Enum.Parse(typeof(SocialActionType), (string)message["type"]);
+            Requests.Add(new SocialRequest((string)message["id"], sentObject, type, sender));
         }
+        UserData.SetValue("inbox_items", Requests.Count, true);
     }
 
     public void DeleteRequest(string requestId)
     {
         Requests.RemoveAll(r => r.Id == requestId);
+        UserData.SetValue("inbox_items", Requests.Count, true);
         Singleton<QuavilixClient>.Instance.DeleteAppRequest(requestId, (isSuccess, json) => { });
     }
 }
