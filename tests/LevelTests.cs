@@ -228,6 +228,16 @@ public class LevelTests : GameTest
         Host.Step();
         Assert.Equal(5, last.TurnsLeft);
         Assert.Equal("10", other.TurnsText.text);
+
+        Game.NumberOfBalls = 0; // the level is left while waiting for balls: the next level's bomb still warns
+        last.TurnsLeft = 1;
+        Game.EndTurn();
+        Host.Reset();
+        NewPeg();
+        Game.NumberOfBalls = 1;
+        NewBomb(1);
+        Game.EndTurn();
+        Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BombAboutToExplodeController>()));
     }
 
     [Fact]

@@ -79,6 +79,8 @@ public class MapTests : GameTest
 		Assert.True(Host.RunUntil(() => !UIUtils.IsLoading));
 		Assert.Equal(InboxPopup.MessageWindowType.SendLives, Assert.IsType<FacebookRequestsController>(popup()).Parameters["type"]);
 		popup().Close();
+		ScoresDataHelper.Instance.UpdateScoresFromData(new FriendsScoresData("{\"data\":{\"friends\":[]}}"));
+		Assert.Null(popup());
 
 		go.SendMessage("OnMouseUpAsButton");
 		Assert.Equal("map", Assert.IsType<FacebookRequestsController>(popup()).Source);

@@ -134,6 +134,7 @@ public class ServerTests : GameTest
 		Client.CompleteTimedEvent ("chest", record);
 		Assert.True (Host.RunUntil (() => got.Count == 2));
 		Assert.True (got [0].ok && got [0].first > 0 && got [0].now >= got [0].first && !got [0].complete && got [1].complete);
+		Assert.InRange (double.Parse (Client.GetServerTime ()) - DateTimeOffset.UtcNow.ToUnixTimeSeconds (), -5, 5);
 	}
 
 	[Fact]
@@ -163,6 +164,8 @@ public class ServerTests : GameTest
 		server.Tracked.Clear ();
 
 		MALog.Track ("ev_kept", "{\"a\":1}");
+		var time = DateTimeOffset.Parse ((string)JObject.Parse (PlayerPrefs.GetString ("M:Log:Reports", "")).First.First ["TimeString"]);
+		Assert.InRange ((DateTimeOffset.Now - time).TotalSeconds, -5, 5);
 		Host.Reset ();
 		Assert.Contains ("ev_kept", PlayerPrefs.GetString ("M:Log:Reports", ""));
 		server.FailPaths.Add ("/app/track");

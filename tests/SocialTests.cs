@@ -49,7 +49,7 @@ public class SocialTests : GameTest
         SocialManager.OnFacebookLogin += onLogin;
         Assert.True(Login());
         SocialManager.OnFacebookLogin -= onLogin;
-        Assert.True(social.IsLoggedInVisual);
+        Assert.True(social.IsLoggedInVisual && !SocialManager.IsLoginInProgress);
         Assert.Equal(social.Provider.UserID, server.Users.Single().Lanmeza);
         Assert.Equal(new[] { true }, told);
         Assert.Equal(5, Singleton<UserData>.Instance.Gems);
@@ -83,7 +83,7 @@ public class SocialTests : GameTest
     public void LoginFailsWithoutTokenOrNetwork()
     {
         Assert.False(Login("quavilix://login?error=access_denied"));
-        Assert.False(social.IsLoggedInVisual);
+        Assert.False(social.IsLoggedInVisual || SocialManager.IsLoginInProgress);
         Assert.False(SocialManager.IsLoggedIn);
 
         AndroidDevice.NetworkReachable = false;

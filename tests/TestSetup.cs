@@ -8,7 +8,7 @@ using Xunit;
 // The engine stand-in is one process-wide scene: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test runs on a fresh device (data folder, scene, Android side) against its own game server stand-in on loopback.
+// Each test runs on a fresh device (data folder, scene, Android side; a time zone that is not UTC) against its own game server stand-in on loopback.
 public class GameTest : IDisposable
 {
 	protected readonly GameServer server = new GameServer();
@@ -16,6 +16,8 @@ public class GameTest : IDisposable
 	public GameTest()
 	{
 		Environment.SetEnvironmentVariable("QUAVILIX_DATA", Directory.CreateTempSubdirectory().FullName);
+		Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+		TimeZoneInfo.ClearCachedData();
 		Host.Reset();
 		AndroidDevice.Reset();
 		server.Start();

@@ -1,6 +1,7 @@
 // Stand-in of the Android side (the game's Java classes and the activity) for running the game's scripts here.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public class AndroidDialog
 {
@@ -18,9 +19,9 @@ public static class AndroidDevice
     public static List<string> Toasts = new List<string>();
     public static List<AndroidDialog> Dialogs = new List<AndroidDialog>();
 
-    public static void ShowDialog(string title, string message, string cancelText, string okText, Action<bool> onResult)
+    public static void ShowDialog(string title, string message, string cancelText, string okText, AndroidJavaProxy listener)
     {
-        Dialogs.Add(new AndroidDialog { Title = title, Message = message, OnResult = onResult });
+        Dialogs.Add(new AndroidDialog { Title = title, Message = message, OnResult = ok => listener.Invoke("onResult", new object[] { ok }) });
     }
 
     public static void AnswerDialog(bool ok)

@@ -52,10 +52,22 @@ namespace UnityEngine
                         { "wifi", AndroidDevice.NetworkReachable ? "true" : "false" }
                     });
                 case "com.telromex.customunityproject.NativeDialog.show":
-                    AndroidDevice.ShowDialog((string)args[0], (string)args[1], (string)args[2], (string)args[3], (Action<bool>)args[4]);
+                    AndroidDevice.ShowDialog((string)args[0], (string)args[1], (string)args[2], (string)args[3], (AndroidJavaProxy)args[4]);
                     return null;
             }
             throw new NotSupportedException("Android stand-in has no " + className + "." + method);
+        }
+    }
+
+    // a C# object that Java calls through the interface it stands for
+    public class AndroidJavaProxy
+    {
+        public AndroidJavaProxy(string javaInterface) { }
+
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args)
+        {
+            GetType().GetMethod(methodName).Invoke(this, args);
+            return null;
         }
     }
 

@@ -733,7 +733,7 @@ public class QuavilixClient : Singleton<QuavilixClient>
 	public string GetServerTime ()
 	{
 		System.DateTime date = System.DateTime.UtcNow;
-		System.DateTime date2 = new System.DateTime (1970, 1, 1).ToLocalTime ();
+		System.DateTime date2 = new System.DateTime (1970, 1, 1);
 		double t = (date - date2).TotalSeconds;
 		string timeString = t.ToString ();
 

@@ -15,7 +15,24 @@ public class NativeNotification
     {
         using (AndroidJavaClass dialog = new AndroidJavaClass("com.telromex.customunityproject.NativeDialog"))
         {
-            dialog.CallStatic("show", title, message, cancelText, okText, onResult);
+            dialog.CallStatic("show", title, message, cancelText, okText, new ResultListener(onResult));
+        }
+    }
+
+    // the dialog's answer comes back from Java through its listener interface
+    class ResultListener : AndroidJavaProxy
+    {
+        readonly Action<bool> callback;
+
+        public ResultListener(Action<bool> callback) : base("com.telromex.customunityproject.NativeDialog$ResultListener")
+        {
+            this.callback = callback;
+        }
+
+        public void onResult(bool ok)
+        {
+            if (callback != null)
+                callback(ok);
         }
     }
 

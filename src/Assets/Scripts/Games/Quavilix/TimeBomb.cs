@@ -45,6 +45,7 @@ public class TimeBomb : MonoBehaviour
     {
         UpdateTurns();
         bombExploaded = false;
+        showingPopup = false;
         Singleton<GameManager>.Instance.IncrementGameEndValue("bomb_exploded", 0);
     }
 
