@@ -18,6 +18,7 @@ public class PngToTexture : MonoBehaviour
 
 	public void Unload()
 	{
+		Destroy(GetComponent<SpriteRenderer>().sprite);
 		GetComponent<SpriteRenderer>().sprite = null;
 	}
 }

@@ -303,6 +303,11 @@ namespace UnityEngine
             return Host.StartCoroutine(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            Host.StopCoroutines(this);
+        }
+
         internal void Activate(bool on)
         {
             if (on && !awoken)

@@ -68,7 +68,7 @@ public class QuavilixClient : Singleton<QuavilixClient>
 		string deviceModelOsInfo = "error";
 		string versionStr = "error";
 		using (AndroidJavaClass player = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
-			AndroidJavaObject activity = player.GetStatic<AndroidJavaObject> ("currentActivity");
+			using (AndroidJavaObject activity = player.GetStatic<AndroidJavaObject> ("currentActivity"))
 			using (AndroidJavaClass jc = new AndroidJavaClass ("com.telromex.customunityproject.DeviceID")) {
 				versionStr = jc.CallStatic<string> ("getOSVersion");
 				deviceModelOsInfo = jc.CallStatic<string> ("getAppVersionName", activity);
@@ -221,7 +221,7 @@ public class QuavilixClient : Singleton<QuavilixClient>
 
 				Dictionary<string, string> props = new Dictionary<string, string> {
 					{"source", awardData.source},
-					{"amount", gemsAmountToAward.ToString ()},
+					{"amount", awardData.amount.ToString ()},
 					{"provider", network != null?network.ProviderName : "None"}
 				};
 
@@ -242,7 +242,7 @@ public class QuavilixClient : Singleton<QuavilixClient>
 		WWWForm form = GetDefaultForm ();
 		HandleRequest (ServerURL + "/api/v1/devices/" + UserData.DeviceID + "/reset", form, (bool isSuccess, string responseJSON) => {
 			if (onRequestComplete != null) {
-				onRequestComplete (true, responseJSON);
+				onRequestComplete (isSuccess, responseJSON);
 			}
 		});
 	}
@@ -835,7 +835,7 @@ public class QuavilixClient : Singleton<QuavilixClient>
 	{
 		var url = string.Format ("{0}/api/v1/url/short", ServerURL);
 		var form = GetDefaultForm ();
-		form.AddField ("Device[udid]", UserData.DeviceID);
+		form.AddField ("Device[udid]", deviceId);
 		form.AddField ("gems", gemsAmount);
 
 		HandleRequest (url, form, (bool success, string json) => {

@@ -62,9 +62,18 @@ public class GameManager : Singleton<GameManager>
         LastFx = clip;
     }
 
+    readonly List<SoundPoolItem> soundPool = new List<SoundPoolItem>();
+
+    // a stopped (inactive) item is played again before a new one is made
     public SoundPoolItem PlaySoundFromPool(AudioClip clip, bool loop)
     {
-        var item = new GameObject("SoundPoolItem").AddComponent<SoundPoolItem>();
+        var item = soundPool.Find(i => i && !i.gameObject.activeSelf);
+        if (item == null)
+        {
+            item = new GameObject("SoundPoolItem").AddComponent<SoundPoolItem>();
+            soundPool.Add(item);
+        }
+        item.gameObject.SetActive(true);
         item.Clip = clip;
         item.Loop = loop;
         return item;
