@@ -166,6 +166,8 @@ public class ServerTests : GameTest
 		MALog.Track ("ev_kept", "{\"a\":1}");
 		var time = DateTimeOffset.Parse ((string)JObject.Parse (PlayerPrefs.GetString ("M:Log:Reports", "")).First.First ["TimeString"]);
 		Assert.InRange ((DateTimeOffset.Now - time).TotalSeconds, -5, 5);
+		MALog.Flush ();
+		Host.Step (); // the scene unloads while a send is in flight
 		Host.Reset ();
 		Assert.Contains ("ev_kept", PlayerPrefs.GetString ("M:Log:Reports", ""));
 		server.FailPaths.Add ("/app/track");
@@ -178,7 +180,7 @@ public class ServerTests : GameTest
 		Assert.Equal (100, JObject.Parse (PlayerPrefs.GetString ("M:Log:Reports", "")).Count);
 		MALog.Flush ();
 		Assert.True (Host.RunUntil (() => PlayerPrefs.GetString ("M:Log:Reports", "") == "{}"));
-		string[] sent = server.Tracked.Single ().Split ('\n');
+		string[] sent = server.Tracked.Last ().Split ('\n');
 		Assert.Equal (100, sent.Length);
 		Assert.Contains (sent, r => r.Contains ("\"event\":\"ev_kept\",\"msg\":{\"a\":1}"));
 		Assert.DoesNotContain (sent, r => r.Contains ("\"ev_119\""));
