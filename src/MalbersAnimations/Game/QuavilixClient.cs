@@ -270,6 +270,7 @@ public class QuavilixClient : Singleton<QuavilixClient>
 			}
 		} catch (Exception e) {
 			Debug.LogException (e);
+			ScoresDataHelper.Instance.UpdateScoresFromData (null);
 		}
 	}
 
