@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK (FBMoon wrapper and Facebook.FacebookDelegate): no Facebook here, so app events go nowhere.
+// Stand-in for the Facebook SDK (FB and Facebook.FacebookDelegate): no Facebook here, so app events go nowhere.
 using System;
 
 namespace Facebook
@@ -6,7 +6,7 @@ namespace Facebook
     public delegate void FacebookDelegate();
 }
 
-public static class FBMoon
+public static class FB
 {
     public static void Init(Action onInitComplete)
     {
