@@ -132,10 +132,7 @@ public class QuavilixClient : Singleton<QuavilixClient>
 	{
 		WWWForm form = GetDefaultForm ();
 		form.AddField ("non_players", 500);
-
-		string prefix = string.Empty;
-		prefix = "vb";
-		form.AddField ("p", prefix);
+		form.AddField ("p", "vb");
 
 		HandleRequest (ServerURL + "/api/v1/users/" + UserData.GetValueStr ("UserID") + "/friends", form,
 			(bool success, string json) => {
@@ -354,13 +351,10 @@ public class QuavilixClient : Singleton<QuavilixClient>
 	public void UpdateFBToken (string token, RequestDelegate onRequestComplete)
 	{
 		if (UserData.GetValueStr ("UserID", string.Empty).Length > 0) {
-			string prefix = string.Empty;
-			prefix = "vb";
-
 			WWWForm form = GetDefaultForm ();
 			form.AddField ("Device[udid]", UserData.DeviceID);
 			form.AddField ("User[fb_token]", token);
-			form.AddField ("p", prefix);
+			form.AddField ("p", "vb");
 
 			HandleRequest (ServerURL + "/api/v1/users/" + UserData.GetValueStr ("UserID") + "/update_fb_data", form, (bool isSuccess, string responceJSON) => {
 				if (onRequestComplete != null) {
@@ -551,8 +545,7 @@ public class QuavilixClient : Singleton<QuavilixClient>
 			try {
 				GZipInputStream gzipStream = new GZipInputStream (new MemoryStream (www.bytes));
 				using (StreamReader rd = new StreamReader (gzipStream)) {
-					string data = rd.ReadToEnd ();
-					return data;
+					return rd.ReadToEnd ();
 				}
 			} catch (Exception e) {
 				Debug.LogWarning ("Exception when parsing response of: " + www.url + ", Error: " + e.ToString ());
@@ -565,8 +558,8 @@ public class QuavilixClient : Singleton<QuavilixClient>
 	private string GetUnixTimestamp ()
 	{
 		System.DateTime date = System.DateTime.Now;
-		System.DateTime date2 = new System.DateTime (1970, 1, 1).ToLocalTime ();
-		double t = (date - date2).TotalSeconds;
+		System.DateTime epoch = new System.DateTime (1970, 1, 1).ToLocalTime ();
+		double t = (date - epoch).TotalSeconds;
 		return t.ToString ();
 	}
 
@@ -734,11 +727,10 @@ public class QuavilixClient : Singleton<QuavilixClient>
 	public string GetServerTime ()
 	{
 		System.DateTime date = System.DateTime.UtcNow;
-		System.DateTime date2 = new System.DateTime (1970, 1, 1);
-		double t = (date - date2).TotalSeconds;
-		string timeString = t.ToString ();
+		System.DateTime epoch = new System.DateTime (1970, 1, 1);
+		double t = (date - epoch).TotalSeconds;
 
-		return timeString;
+		return t.ToString ();
 	}
 
 	#region Automatically invite users rewarded logic

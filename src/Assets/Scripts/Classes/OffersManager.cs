@@ -68,7 +68,7 @@ public class OffersManager : Singleton<OffersManager>
         var retTimeSpan = limitedTimeOfferTimeSpan.Subtract(DateTime.UtcNow.Subtract(limitedTimeOfferEndDateTime));
         if (retTimeSpan.TotalMilliseconds < 0)
         {
-            return TimeSpan.FromTicks(0);
+            return TimeSpan.Zero;
         }
         return retTimeSpan;
     }
